@@ -1,0 +1,24 @@
+/*
+ * Node kinds and text output modes for the JSON parser; node kinds are numbered from one.
+ */
+using UnityEngine;
+using System;
+
+namespace SimpleJSON
+{
+	public enum JSONNodeType
+	{
+		Array   = 1,
+		Object  = 2,
+		String  = 3,
+		Number  = 4,
+		NullValue  = 5,
+		Boolean = 6,
+		None       = 7
+	}
+	public enum JSONTextMode
+	{
+		Compact,
+		Indent
+	}
+}
