@@ -321,10 +321,11 @@ public class GameControllerBaseClass : MonoBehaviour
     public IEnumerator WaitForAnimation(Animator animator)
     {
         DisableHint();
-        AnimatorStateInfo animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+        AnimatorStateInfo animatorStateInfo;
         do
         {
             yield return null;
+            animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
         } while (animatorStateInfo.normalizedTime < 1f);
         game.SetActive(false);
         StopAllCoroutines();

@@ -498,18 +498,18 @@ public class GeneralSettings : MonoBehaviour
 			highScoreInLevel [i] = 210000;
 			fillAmountForStarsByLevel [i] = 1;
 
-			numberOfUnlockedLevelsInWorld [i / 10] = i - i / 10;
+			numberOfUnlockedLevelsInWorld [i / 10] = i % 10 + 1;
 			Variables.isWorldUnlocked [i / 10] = 1;
 			Variables.isLevelUnlocked [i] = 1;
 
 
-			PlayerPrefs.SetInt (gameNumberString + i, 1);
-			PlayerPrefs.SetInt (starsWonInLevelString + i, 5);
-			PlayerPrefs.SetInt (pointsInLevelString + i, 5000000);
-			PlayerPrefs.SetInt (highScoreInLevelString + i, 210000);
-			PlayerPrefs.SetFloat (fillAmountForStarsInLevelString + i, 1);
-			PlayerPrefs.SetInt (numberOfUnlockedLevelInWorldString, i);
-			PlayerPrefs.SetInt (unlockedLevelString + i,1);
+			PlayerPrefs.SetInt (gameNumberString + (i + 1), 1);
+			PlayerPrefs.SetInt (starsWonInLevelString + (i + 1), 5);
+			PlayerPrefs.SetInt (pointsInLevelString + (i + 1), 5000000);
+			PlayerPrefs.SetInt (highScoreInLevelString + (i + 1), 210000);
+			PlayerPrefs.SetFloat (fillAmountForStarsInLevelString + (i + 1), 1);
+			PlayerPrefs.SetInt (numberOfUnlockedLevelInWorldString + (i / 10 + 1), numberOfUnlockedLevelsInWorld [i / 10]);
+			PlayerPrefs.SetInt (unlockedLevelString + (i + 1),1);
 
 		}
 		PlayerPrefs.Save ();

@@ -116,7 +116,7 @@ public class LevelCharacterController : MonoBehaviour {
 			string[] strCompleteSplite = strComplete.Split('\n');
 			for(int i = 0; i<strCompleteSplite.Length; i++)
 			{
-				for(int j = 1; j<strCompleteSplite[i].Length; j++)
+				for(int j = 1; j<=strCompleteSplite[i].Length; j++)
 				{
 					frameText.text = str + strCompleteSplite[i].Substring(strCompleteSplite[i].Length-j, j);
 					yield return new WaitForSeconds(waitTime);

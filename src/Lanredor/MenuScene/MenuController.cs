@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Lanredor.Network;
-using Lanredor.LevelScene;
 using Enums;
 using SimpleJSON;
 using System.IO;
@@ -1048,24 +1047,24 @@ public class MenuController : MonoBehaviour
                 yield return null;
             }
 			bundle = AssetsController.Instance.GetComponent<AssetsController>().getAssetBundle();
-			StartCoroutine(AssetsController.Instance.GetComponent<AssetsController>().CheckAsset(false, TypeOfFilesForDownload.CROSSPROMO_JSON, 0));
+			StartCoroutine(AssetsController.Instance.GetComponent<AssetsController>().CheckAsset(false, TypeOfFilesForDownload.CROSS_PROMO_FILE, 0));
 
 			while (AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone() == false)
             {
                 yield return null;
             }
-			asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSSPROMO_JSON);
+			asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSS_PROMO_FILE);
             if (asset == "false")
             {
                 PlayerPrefs.SetString("CurrentCrossPromoJSONVersion", "0");
                 PlayerPrefs.Save();
-                StartCoroutine(AssetsController.Instance.GetComponent<AssetsController>().CheckAsset(false, TypeOfFilesForDownload.CROSSPROMO_JSON, 0));
+                StartCoroutine(AssetsController.Instance.GetComponent<AssetsController>().CheckAsset(false, TypeOfFilesForDownload.CROSS_PROMO_FILE, 0));
 
                 while (AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone() == false)
                 {
                     yield return null;
                 }
-				asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSSPROMO_JSON);
+				asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSS_PROMO_FILE);
             }
             if (asset != "false")
             {
@@ -1087,19 +1086,19 @@ public class MenuController : MonoBehaviour
             }
 			bundle = AssetsController.Instance.GetComponent<AssetsController>().getAssetBundle();
 
-			asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSSPROMO_JSON);
+			asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSS_PROMO_FILE);
 
             if (asset == "false")
             {
                 PlayerPrefs.SetString("CurrentCrossPromoJSONVersion", "0");
                 PlayerPrefs.Save();
-                StartCoroutine(AssetsController.Instance.GetComponent<AssetsController>().CheckAsset(false, TypeOfFilesForDownload.CROSSPROMO_JSON, 0));
+                StartCoroutine(AssetsController.Instance.GetComponent<AssetsController>().CheckAsset(false, TypeOfFilesForDownload.CROSS_PROMO_FILE, 0));
 
                 while (AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone() == false)
                 {
                     yield return null;
                 }
-				asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSSPROMO_JSON);
+				asset = AssetsController.Instance.GetComponent<AssetsController>().GetJSONFileAsString(TypeOfFilesForDownload.CROSS_PROMO_FILE);
             }
             if (asset != "false")
             {
