@@ -115,7 +115,7 @@ public class AssetsController : MonoBehaviour
                     StartCoroutine(DownloadAssetCrossPromo(loadAfterDownload));
                 }
             }
-            else if (typeOfAsset == Enums.TypeOfFilesForDownload.CROSSPROMO_AB)
+            else if (typeOfAsset == Enums.TypeOfFilesForDownload.CROSSPROMO_AB && File.Exists(pathOnDisk))
             {
                 LoadBundleFromDisk();
             }
