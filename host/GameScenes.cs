@@ -127,7 +127,7 @@ public static partial class Scenes
 		GameObject bingo = Bingo(canvas);
 		GameObject hint = Hint(canvas);
 
-		GameObject characterGo = MenuGo("CharacterMenu", canvas);
+		GameObject characterGo = MenuGo("CharacterMenu", canvas, true);
 		LevelCharacterController character = characterGo.AddComponent<LevelCharacterController>();
 		Go("Character", characterGo);
 		character.magicParticle = Make<ParticleSystem>("MagicParticle", characterGo);
@@ -140,7 +140,7 @@ public static partial class Scenes
 		Put(texts, character.skipText, "skipText");
 		character.menuManager = manager;
 		character.holdReady = holdReady;
-		manager.disabledObjects = new[] { background, highScore.gameObject, pause.gameObject, penaltyGo, holdReady, inApp, video, hint, characterGo };
+		manager.disabledObjects = new[] { background, highScore.gameObject, pause.gameObject, penaltyGo, holdReady, inApp, video, hint };
 		manager.CurrentMenu = characterGo.GetComponent<Menu>();
 
 		GameControllerBaseClass controller = Go("GameController").AddComponent<GameControllerBaseClass>();

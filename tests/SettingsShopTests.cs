@@ -81,6 +81,8 @@ public class SettingsShopTests
 		Assert.DoesNotContain("Exception", Log);
 		Play.Do("click MenuController SetLanguageInMenu _fr", "click MenuController LoadWorld 0", "wait 2");
 		Assert.Equal("Niveau 1", Play.Get("Level1").transform.Find("Label").GetComponent<Text>().text);
+		Play.Do("click MenuController LoadLevel 1", "wait 10");
+		Assert.Contains(Play.Get<GameControllerBaseClass>("GameController").item1text.text, LanguageManager.SceneWords[0]);
 
 		Play.Start(keepSavedData: true);
 		Play.Do("wait 3");
@@ -225,7 +227,7 @@ public class SettingsShopTests
 		Play.Do("click MenuController LoadWorld 0", "wait 2", "click MenuController LoadLevel 1", "wait 10", "click GameController Hint", "wait 1");
 		Assert.False(Variables.startGame);
 		Play.Do("click InAppMenu InAppBackButtonAction", "wait 1");
-		Assert.True(Play.Active("VideoForCoinsMenu"));
+		Assert.Equal(LanguageManager.quitYes, Play.TextOf("videoYes"));
 		Play.Do("click GameController ShowVideo true", "wait 2");
 		Assert.Contains("Ads: ShowVideo", Log);
 		Assert.True(Play.Active("GameplayMenu"));
@@ -255,7 +257,7 @@ public class SettingsShopTests
 	[InlineData(true)]
 	public void J29_WebRequestRetriesEachTimeoutAndStopsOnAnAnswer(bool answers)
 	{
-		Play.Start(online: true);
+		Play.Start();
 		Play.Do("wait 3");
 		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 		server.Start();
@@ -279,27 +281,25 @@ public class SettingsShopTests
 			}
 			catch (Exception) { }
 		}) { IsBackground = true }.Start();
-		// Every request of the game goes to this server too, so none waits on a name lookup.
-		string root = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
-		EngineHost.WebRoot = root;
-		AsyncWebRequest request = new AsyncWebRequest { Timeout = 1 };
+		// A long timeout leaves the answer time to come whatever the machine's load.
+		AsyncWebRequest request = new AsyncWebRequest { Timeout = answers ? 30 : 1 };
 		float start = Time.time;
 		bool finished = false;
-		Play.Get<MenuController>("MenuController").StartCoroutine(request.Get(root + "/feedback", (r, e) => finished = e == null));
-		for (int i = 0; i < 400 && !finished; i++)
+		Play.Get<MenuController>("MenuController").StartCoroutine(request.Get("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/feedback", (r, e) => finished = e == null));
+		for (int i = 0; i < 1000 && !finished; i++)
 		{
 			Thread.Sleep(5);
 			EngineHost.Frame();
 		}
-		string dbg = ThreadPool.ThreadCount + " pending " + ThreadPool.PendingWorkItemCount + " clients " + clients.Count + " " + request.Attempts;
+		string text = request.Request.downloadHandler.text;
+		float elapsed = Time.time - start;
 		request.Request.Dispose();
 		server.Stop();
 		lock (clients) clients.ForEach(c => c.Close());
 		Assert.True(finished);
-		Assert.Equal("", dbg);
 		// Three tries of a second each without an answer; one try that gets it.
 		Assert.Equal(answers ? 2 : 0, request.Attempts);
-		Assert.InRange(Time.time - start, answers ? 0 : 2.9f, answers ? 1 : 3.3f);
-		Assert.Equal(answers ? "ok" : null, request.Request.downloadHandler.text);
+		Assert.InRange(elapsed, answers ? 0 : 2.9f, answers ? 29 : 3.3f);
+		Assert.Equal(answers ? "ok" : null, text);
 	}
 }

@@ -138,7 +138,7 @@ namespace UnityEngine
 		public void SetTrigger(int id) => Restart(0, key => !key.Contains("=") && StringToHash(key) == id);
 		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 		public void SetBool(int id, bool value) => SetParameter(id, value, value ? "true" : "false");
-		public bool GetBool(string name) => parameters.TryGetValue(StringToHash(name), out object v) && (bool)v;
+		public bool GetBool(string name) => isActiveAndEnabled && parameters.TryGetValue(StringToHash(name), out object v) && (bool)v;
 		public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
 		public void SetInteger(int id, int value) => SetParameter(id, value, value.ToString());
 
