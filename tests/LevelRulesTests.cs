@@ -175,12 +175,12 @@ public class LevelRulesTests
 	}
 
 	// With sentences for the level, the character types them; Next completes a sentence, then starts the next one,
-	// then closes the panel.
+	// then closes the panel and the game starts.
 	[Fact]
-	public void J13_CharacterTypesSkipsAndCloses()
+	public void J13_CharacterTypesSkipsAndClosesThenTheGameStarts()
 	{
 		LevelTests.StartLevel(0, onLevel: () => LanguageManager.LevelsCharacterSentences.Add(new List<string> { "Find the cups.", "Be quick!" }));
-		Play.Do("frames 3");
+		Play.Do("frames 2");
 		Assert.Equal("Fin", Play.TextOf("FrameText"));
 		Assert.True(Play.Active("Skip"));
 		Play.Do("click CharacterMenu Next");
@@ -190,8 +190,16 @@ public class LevelRulesTests
 		Play.Do("click CharacterMenu Next", "wait 0.5");
 		Assert.Equal("Be quick!", Play.TextOf("FrameText"));
 		Assert.False(Play.Active("HolderReady"));
+		Play.Do("wait 3");
+		Assert.True(Play.Active("CharacterMenu"));
+		Assert.False(Play.Active("GameplayMenu"));
 		Play.Do("click CharacterMenu Next", "wait 2");
 		Assert.False(Play.Active("CharacterMenu"));
+		Assert.True(Variables.startGame);
+		Assert.True(Play.Active("GameplayMenu"));
+		string time = Level.timeText.text;
+		Play.Do("wait 1.5");
+		Assert.NotEqual(time, Level.timeText.text);
 	}
 
 	// Odd levels and later games of a level have nothing to say even with sentences: ready-go shows at once.
@@ -202,7 +210,6 @@ public class LevelRulesTests
 	{
 		LevelTests.StartLevel(level, () => PlayerPrefs.SetInt("gameNumberInLevel" + (level + 1), gameNumber),
 			() => LanguageManager.LevelsCharacterSentences.Add(new List<string> { "Find the cups." }));
-		Play.Do("frames 1");
 		Assert.False(Play.Active("CharacterMenu"));
 		Assert.True(Play.Active("HolderReady"));
 	}

@@ -8,16 +8,30 @@ using Xunit;
 
 public class LevelTests
 {
-	// From the title screen to level index `level` of the first world, the tutorial done; onLevel runs after the
-	// level scene's first frame.
+	// From the title screen to level index `level` of the first world, the tutorial done, through the level scene's
+	// first frame; onLevel runs in that frame once the level's texts are loaded, before the character starts.
 	public static GameControllerBaseClass StartLevel(int level, Action beforeBoot = null, Action onLevel = null)
 	{
 		Play.Start(beforeBoot: () => { PlayerPrefs.SetInt("isTutorial", 1); beforeBoot?.Invoke(); });
 		Play.Do("wait 3", "click MenuController LogoHolderStartBtn", "wait 3", "click MenuController LoadWorld 0", "wait 2", "click MenuController LoadLevel " + level);
 		while (Play.Scene != "Level") Play.Do("frames 1");
+		if (onLevel != null) Play.Get("LevelsMenuTexts").AddComponent<OnStart>().run = onLevel;
 		Play.Do("frames 1");
-		onLevel?.Invoke();
 		return Play.Get<GameControllerBaseClass>("GameController");
+	}
+
+	class OnStart : MonoBehaviour
+	{
+		public Action run;
+		void Start() => run();
+	}
+
+	// Runs until the game has started (at most ten seconds), then `seconds` more, off the timer's second boundaries.
+	static void Played(string seconds)
+	{
+		for (int i = 0; i < 300 && !Variables.startGame; i++) Play.Do("frames 1");
+		Assert.True(Variables.startGame);
+		Play.Do("wait " + seconds);
 	}
 
 	public static string[] Listed(GameControllerBaseClass game) => new[] { game.item1text.text, game.item2text.text, game.item3text.text };
@@ -39,7 +53,7 @@ public class LevelTests
 		Play.Do("frames 1");
 		Assert.True(Play.Active("HolderReady"));
 		Assert.Equal("READY", Play.TextOf("ready"));
-		Play.Do("wait 5");
+		Played("2.5");
 		Assert.False(Play.Active("HolderReady"));
 		Assert.Equal("00:02", game.timeText.text);
 		Assert.Equal(3, Listed(game).Distinct().Count(w => Play.Get(w).GetComponent<Collider2D>().enabled));
@@ -69,7 +83,7 @@ public class LevelTests
 	public void J8_TimeAttackCountsDownWithTheClockAndEndsAtZero()
 	{
 		GameControllerBaseClass game = StartLevel(1);
-		Play.Do("wait 5");
+		Played("2.5");
 		Assert.Equal("00:28", game.timeText.text);
 		Play.Do("wait 23");
 		Assert.Equal("00:05", game.timeText.text);
@@ -196,10 +210,9 @@ public class LevelTests
 	public void J13_WithNoSentencesTheCharacterHandsOverToReadyGo()
 	{
 		GameControllerBaseClass game = StartLevel(0);
-		Assert.True(Play.Active("CharacterMenu"));
-		Play.Do("frames 1");
 		Assert.False(Play.Active("CharacterMenu"));
 		Assert.True(Play.Active("HolderReady"));
+		Assert.False(Variables.startGame);
 		Play.Do("wait 3");
 		Assert.True(Play.Active("GameplayMenu"));
 		Assert.True(Variables.startGame);

@@ -19,7 +19,7 @@ public static class Play
 	public static readonly StringBuilder Log = new StringBuilder();
 	static string folder;
 
-	// Starts from the first scene; fresh saved data unless keepSavedData; the CDN stand-in when online.
+	// Starts from the first scene; fresh saved data unless keepSavedData; the CDN stand-in when online, else a closed port.
 	public static void Start(bool keepSavedData = false, bool online = false, Action beforeBoot = null)
 	{
 		EngineHost.Reset();
@@ -37,7 +37,7 @@ public static class Play
 		if (!keepSavedData || folder == null) folder = Directory.CreateTempSubdirectory("program-test").FullName;
 		EngineHost.PrefsFile = Path.Combine(folder, "prefs.txt");
 		EngineHost.CachePath = Path.Combine(folder, "cache");
-		EngineHost.WebRoot = online ? Cdn.Root : null;
+		EngineHost.WebRoot = online ? Cdn.Root : "http://127.0.0.1:1"; // offline: a closed loopback port
 		EngineHost.InstalledPackages.Clear();
 		Log.Clear();
 		EngineHost.Log = line => Log.AppendLine(line);

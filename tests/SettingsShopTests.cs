@@ -261,6 +261,7 @@ public class SettingsShopTests
 		Play.Do("wait 3");
 		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 		server.Start();
+		EngineHost.WebRoot = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
 		List<TcpClient> clients = new List<TcpClient>();
 		new Thread(() =>
 		{
@@ -285,7 +286,7 @@ public class SettingsShopTests
 		AsyncWebRequest request = new AsyncWebRequest { Timeout = answers ? 30 : 1 };
 		float start = Time.time;
 		bool finished = false;
-		Play.Get<MenuController>("MenuController").StartCoroutine(request.Get("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/feedback", (r, e) => finished = e == null));
+		Play.Get<MenuController>("MenuController").StartCoroutine(request.Get(EngineHost.WebRoot + "/feedback", (r, e) => finished = e == null));
 		for (int i = 0; i < 1000 && !finished; i++)
 		{
 			Thread.Sleep(5);
