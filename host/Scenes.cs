@@ -153,7 +153,8 @@ public static partial class Scenes
 	{
 		// GeneralSettings first: Variables' debug branch reads its arrays.
 		Go("GeneralSettings").AddComponent<GeneralSettings>();
-		Go("Variables").AddComponent<Variables>();
+		// The inspector's debug-mode tick is the setting GAME_DEBUG_MODE=1.
+		Go("Variables").AddComponent<Variables>().isDebugMode = Environment.GetEnvironmentVariable("GAME_DEBUG_MODE") == "1";
 		Go("LanguageManager").AddComponent<LanguageManager>();
 		GameObject sound = Go("SoundManager");
 		Fill(sound.AddComponent<SoundManager>(), sound);

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -137,17 +135,9 @@ public class BootTests
 	[Fact]
 	public void J27_DebugModeUnlocksEverythingWithFpsAndOnScreenLog()
 	{
-		Play.Start(beforeBoot: () =>
-		{
-			EngineHost.WebRoot = NetworkTests.Offline;
-			var scenes = (List<(string name, Action build)>)typeof(EngineHost).GetField("scenes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			Action build = scenes[0].build;
-			scenes[0] = (scenes[0].name, () =>
-			{
-				build();
-				GameObject.Find("Variables").GetComponent<Variables>().isDebugMode = true;
-			});
-		});
+		Environment.SetEnvironmentVariable("GAME_DEBUG_MODE", "1");
+		try { Play.Start(); }
+		finally { Environment.SetEnvironmentVariable("GAME_DEBUG_MODE", null); }
 		Assert.NotNull(Play.Get<HUDFPS>("Variables"));
 		Assert.NotNull(Play.Get<MyLog>("Variables"));
 		Assert.Equal(10000, PlayerPrefs.GetInt("coins"));
