@@ -28,7 +28,7 @@ namespace UnityEngine.Networking
 		public long responseCode => isDone ? m_Transfer.responseCode : 0;
 		internal byte[] bytes => isDone ? m_Transfer.bytes : null;
 
-		// Like Unity's, a request is sent once; sending it again throws.
+		// Sending again drops the transfer under way and starts a new one, so a caller's retries go out.
 		public AsyncOperation Send()
 		{
 			m_Transfer?.Cancel();
