@@ -88,14 +88,13 @@ public static class Commands
 	// One finger from the centre of the screen, in ten moves; the UI under it gets the drag events.
 	static void Drag(Vector2 delta)
 	{
-		PointerEventData data = new PointerEventData(null) { position = Center, pressPosition = Center };
+		PointerEventData data = new PointerEventData(null) { position = Center };
 		MonoBehaviour[] handlers = DragHandlers(Center);
 		EngineHost.SetTouch(0, Center);
 		EngineHost.Frame();
 		for (int i = 1; i <= 10; i++)
 		{
 			Vector2 point = Center + delta * (i / 10f);
-			data.delta = point - data.position;
 			data.position = point;
 			foreach (MonoBehaviour h in handlers)
 			{

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: PlayerPrefs (a file), Resources (text assets beside the program), JsonUtility,
-// and the plain asset types (TextAsset, Sprite, SpriteRenderer, Texture, Texture2D, Font, AudioClip).
+// and the plain asset types (TextAsset, Sprite, SpriteRenderer, Texture, Texture2D, Font).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,19 +15,14 @@ namespace UnityEngine
 		readonly byte[] data;
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text => Encoding.UTF8.GetString(data);
-		public byte[] bytes => data;
 		public override string ToString() => text;
 	}
 
-	public class Texture : Object
-	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Sprite : Object { }
@@ -36,11 +31,6 @@ namespace UnityEngine
 	{
 		public Font() { }
 		public Font(string name) { this.name = name; }
-	}
-
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
 	}
 
 	public sealed class SpriteRenderer : Component

@@ -44,15 +44,7 @@ namespace UnityEngine
 
 	public abstract class Collider2D : Behaviour
 	{
-		public Vector2 offset;
-		internal Vector3 Center
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0);
-			}
-		}
+		internal Vector3 Center => transform.position;
 		public abstract Bounds bounds { get; }
 		internal abstract bool Contains(Vector2 point);
 	}
@@ -194,18 +186,14 @@ namespace UnityEngine
 
 	public sealed class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public bool loop;
 		[NonSerialized] bool playing;
-		[NonSerialized] float playStart;
 
-		public bool isPlaying => playing && live && (loop || clip == null || clip.length <= 0 || Time.time < playStart + clip.length);
+		public bool isPlaying => playing && live;
 
 		public void Play()
 		{
 			if (!isActiveAndEnabled) return;
 			playing = true;
-			playStart = Time.time;
 			EngineHost.Log("Sound: " + name);
 		}
 

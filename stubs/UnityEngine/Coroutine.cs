@@ -51,8 +51,6 @@ namespace UnityEngine
 			EngineHost.coroutines.Remove(this);
 		}
 
-		internal bool WaitsForEndOfFrame => waitingFor is WaitForEndOfFrame;
-
 		internal bool Ready(bool endOfFrame)
 		{
 			if (finished) return false;

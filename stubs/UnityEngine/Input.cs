@@ -9,7 +9,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -48,7 +47,7 @@ namespace UnityEngine
 				bool known = held.TryGetValue(id, out Vector2 old);
 				Vector2 position = next.TryGetValue(id, out Vector2 p) ? p : old;
 				TouchPhase phase = ending.Contains(id) ? TouchPhase.Ended : !known ? TouchPhase.Began : position != old ? TouchPhase.Moved : TouchPhase.Stationary;
-				list.Add(new Touch { fingerId = id, position = position, phase = phase });
+				list.Add(new Touch { position = position, phase = phase });
 				if (phase == TouchPhase.Ended) held.Remove(id); else held[id] = position;
 			}
 			next.Clear();

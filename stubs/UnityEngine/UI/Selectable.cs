@@ -1,24 +1,8 @@
-// Stand-in for the Unity engine: the UI controls (Selectable, Button, InputField) and UnityEvent.
-using System.Collections.Generic;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-
+// Stand-in for the Unity engine: the UI controls (Selectable, Button, InputField) and the UnityEngine.Events namespace.
+// The namespace that SetInAppPricesToButtons imports; nothing of it is called.
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
-	public class UnityEvent
-	{
-		readonly List<UnityAction> m_Calls = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) => m_Calls.Add(call);
-		public void RemoveAllListeners() => m_Calls.Clear();
-
-		public void Invoke()
-		{
-			foreach (UnityAction call in m_Calls.ToArray()) call();
-		}
-	}
+	public class UnityEvent { }
 }
 
 namespace UnityEngine.UI
@@ -39,15 +23,7 @@ namespace UnityEngine.UI
 		protected virtual void OnDeselect() { }
 	}
 
-	public class Button : Selectable, IPointerClickHandler
-	{
-		public UnityEvent onClick { get; set; } = new UnityEvent();
-
-		public void OnPointerClick(PointerEventData eventData)
-		{
-			if (isActiveAndEnabled && interactable) onClick.Invoke();
-		}
-	}
+	public class Button : Selectable { }
 
 	public class InputField : Selectable
 	{

@@ -23,9 +23,6 @@ namespace UnityEngine.Networking
 
 		public DownloadHandler downloadHandler { get; private set; }
 		public bool isDone => m_Transfer != null && m_Transfer.isDone;
-		public bool isError => isDone && m_Transfer.responseCode == 0;
-		public string error => isDone ? m_Transfer.error : null;
-		public long responseCode => isDone ? m_Transfer.responseCode : 0;
 		internal byte[] bytes => isDone ? m_Transfer.bytes : null;
 
 		// Sending again drops the transfer under way and starts a new one, so a caller's retries go out.
