@@ -6,7 +6,7 @@ using Xunit;
 public class BootTests
 {
 	// A later start (the tutorial done) with the web root given, from the title screen to the world map.
-	internal static void WorldMap(string webRoot = NetworkTests.Offline, Action beforeBoot = null)
+	internal static void WorldMap(string webRoot = Play.Offline, Action beforeBoot = null)
 	{
 		Play.Start(beforeBoot: () =>
 		{
@@ -14,7 +14,7 @@ public class BootTests
 			Later();
 			beforeBoot?.Invoke();
 		});
-		Assert.True(NetworkTests.Until(() => GeneralSettings.versionsFileDownloaded));
+		Assert.True(Play.Until(() => GeneralSettings.versionsFileDownloaded));
 		Play.Do("wait 3", "click MenuController LogoHolderStartBtn", "wait 1");
 	}
 
@@ -36,7 +36,7 @@ public class BootTests
 			PlayerPrefs.SetInt("unlockedLevel2", 1);
 			PlayerPrefs.SetString("choosenLanguage", "_fr");
 		});
-		Assert.True(NetworkTests.Until(() => GeneralSettings.versionsFileDownloaded && Play.Active("startButton")));
+		Assert.True(Play.Until(() => GeneralSettings.versionsFileDownloaded && Play.Active("startButton")));
 		Assert.Equal("Menu", Play.Scene);
 		Assert.Equal("COMMENCER", Play.TextOf("startButton"));
 		Assert.Equal((5, 777), (GeneralSettings.numberOfAppStarts, GeneralSettings.coins));
@@ -51,11 +51,7 @@ public class BootTests
 	[InlineData(true, "Menu")]
 	public void J2_StartLeadsFirstRunToTutorialAndLaterRunsToWorldMap(bool laterRun, string scene)
 	{
-		Play.Start(beforeBoot: () =>
-		{
-			EngineHost.WebRoot = NetworkTests.Offline;
-			if (laterRun) Later();
-		});
+		Play.Start(beforeBoot: () => { if (laterRun) Later(); });
 		Play.Do("wait 3");
 		Assert.Equal("Menu", Play.Scene);
 		Assert.Equal("START", Play.TextOf("startButton"));
@@ -79,11 +75,7 @@ public class BootTests
 		CultureInfo.CurrentCulture.ClearCachedData();
 		try
 		{
-			Play.Start(beforeBoot: () =>
-			{
-				EngineHost.WebRoot = NetworkTests.Offline;
-				PlayerPrefs.SetInt("consentStatus", answered);
-			});
+			Play.Start(beforeBoot: () => PlayerPrefs.SetInt("consentStatus", answered));
 			Play.Do("wait 3");
 			Assert.Equal(button != null, Play.Active("PolicyHolder"));
 			Assert.Equal(button != null, Variables.firstRun);

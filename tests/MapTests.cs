@@ -19,11 +19,7 @@ public class MapTests
 			PlayerPrefs.SetInt("isTutorial", 1);
 			progress?.Invoke();
 		});
-		for (int i = 0; online && i < 1500 && !(Play.Active("crossPromoGameName") && Play.TextOf("crossPromoGameName") != ""); i++)
-		{
-			EngineHost.Frame();
-			System.Threading.Thread.Sleep(2); // real time for the loopback requests
-		}
+		if (online) Play.Until(() => Play.Active("crossPromoGameName") && Play.TextOf("crossPromoGameName") != "", 1500);
 		Play.Do("wait 3", "click MenuController LogoHolderStartBtn", "wait 1");
 	}
 

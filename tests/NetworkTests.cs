@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,9 +10,6 @@ using Xunit;
 
 public class NetworkTests
 {
-	// A closed loopback port: every request fails at once, as with no internet, and nothing leaves the machine.
-	internal const string Offline = "http://127.0.0.1:1";
-
 	// A server that answers the reachability request and fails every file, as a broken CDN would.
 	static readonly Lazy<string> failing = new Lazy<string>(() =>
 	{
@@ -36,16 +32,6 @@ public class NetworkTests
 		return root;
 	});
 
-	// Runs frames, each given 2 ms of real time for the loopback requests, until done holds (at most 30 s of game time).
-	internal static bool Until(Func<bool> done)
-	{
-		for (int i = 0; i < 1350 && !done(); i++)
-		{
-			EngineHost.Frame();
-			Thread.Sleep(2);
-		}
-		return done();
-	}
 
 	static string Bundle => Path.Combine(EngineHost.CachePath, "Bundles", "Level 6.unity3d");
 
@@ -74,7 +60,7 @@ public class NetworkTests
 	{
 		PlayLevel(10, Cdn.Root);
 		string texts = "";
-		Assert.True(Until(() =>
+		Assert.True(Play.Until(() =>
 		{
 			if (Play.Scene == "Loading") texts += Play.TextOf("loadingText") + "|";
 			return Play.Scene == "Level";
@@ -90,7 +76,7 @@ public class NetworkTests
 	[Fact]
 	public void J6_LevelUpToNineLoadsAtOnceAndTheGameReturnsToTheMenu()
 	{
-		PlayLevel(3, Offline);
+		PlayLevel(3, Play.Offline);
 		Play.Do("wait 2");
 		Assert.True(Play.Active("TimeAttackObjects"));
 		Assert.False(Play.Active("RegularObjects"));
@@ -113,13 +99,13 @@ public class NetworkTests
 	[InlineData(false, "0", true)]
 	public void AssetsController_ComparesTheScenesVersion(bool online, string saved, bool reused)
 	{
-		PlayLevel(10, online ? Cdn.Root : Offline, () =>
+		PlayLevel(10, online ? Cdn.Root : Play.Offline, () =>
 		{
 			PlayerPrefs.SetString("CurrentScenesVersion", saved);
 			Directory.CreateDirectory(Path.GetDirectoryName(Bundle));
 			File.WriteAllText(Bundle, "cached");
 		});
-		Assert.True(Until(() => Play.Scene == "Level"));
+		Assert.True(Play.Until(() => Play.Scene == "Level"));
 		Assert.Equal(reused ? Encoding.UTF8.GetBytes("cached") : Served(), File.ReadAllBytes(Bundle));
 		Assert.Equal(reused ? saved : "1", PlayerPrefs.GetString("CurrentScenesVersion"));
 		Assert.Equal(online ? '1' : '*', GeneralSettings.scenesVersionFromNet);
@@ -132,8 +118,8 @@ public class NetworkTests
 	[InlineData(true, "ErrorWhileDownloadingTextObjects", "errorText1", "There was an error while downloading new levels.")]
 	public void J6_DownloadWithoutInternetOrFailingShowsItsTextAndReturnsToTheMenu(bool reachable, string panel, string label, string text)
 	{
-		PlayLevel(12, reachable ? failing.Value : Offline);
-		Assert.True(Until(() => Play.Active(panel)));
+		PlayLevel(12, reachable ? failing.Value : Play.Offline);
+		Assert.True(Play.Until(() => Play.Active(panel)));
 		Assert.Equal(text, Play.TextOf(label));
 		Assert.False(Play.Active("RegularObjects"));
 		Assert.Equal("****", new string(new[] { GeneralSettings.scenesVersionFromNet, GeneralSettings.jsonVersionFromNet, GeneralSettings.crossPromoVersionFromNet, GeneralSettings.crossPromoJSONVersionFromNet }));
@@ -145,8 +131,8 @@ public class NetworkTests
 	[Fact]
 	public void J24_WiFiIconShowsOfflineAndItsMenuAsksToTurnWiFiOn()
 	{
-		BootTests.WorldMap(Offline);
-		Assert.True(Until(() => Play.Active("WiFiIcon")));
+		BootTests.WorldMap(Play.Offline);
+		Assert.True(Play.Until(() => Play.Active("WiFiIcon")));
 		Play.Do("click MenuController ClickOnTurnWiFiOnIcon", "wait 1");
 		Assert.StartsWith("Please turn on your internet", Play.TextOf("wiFiNetworkCard"));
 		Assert.False(Play.Active("SettingsSubMenu"));
@@ -167,7 +153,7 @@ public class NetworkTests
 			BootTests.Later();
 			PlayerPrefs.SetString("choosenLanguage", "_fr");
 		});
-		Assert.True(Until(() => Play.Active("crossPromoGameName") && Play.TextOf("crossPromoGameName") != ""));
+		Assert.True(Play.Until(() => Play.Active("crossPromoGameName") && Play.TextOf("crossPromoGameName") != ""));
 		Assert.Equal("Détective Théière", Play.TextOf("crossPromoGameName"));
 		Assert.NotNull(Play.Get<RawImage>("crossPromoGameImage").texture);
 		Assert.False(Play.Active("WiFiIcon"));

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,6 +18,8 @@ using Xunit;
 public static class Play
 {
 	public static readonly StringBuilder Log = new StringBuilder();
+	// A closed loopback port: every request fails at once, as with no internet, and nothing leaves the machine.
+	public const string Offline = "http://127.0.0.1:1";
 	static string folder;
 
 	// Starts from the first scene; fresh saved data unless keepSavedData; the CDN stand-in when online, else a closed port.
@@ -37,13 +40,25 @@ public static class Play
 		if (!keepSavedData || folder == null) folder = Directory.CreateTempSubdirectory("program-test").FullName;
 		EngineHost.PrefsFile = Path.Combine(folder, "prefs.txt");
 		EngineHost.CachePath = Path.Combine(folder, "cache");
-		EngineHost.WebRoot = online ? Cdn.Root : "http://127.0.0.1:1"; // offline: a closed loopback port
+		EngineHost.WebRoot = online ? Cdn.Root : Offline;
 		EngineHost.InstalledPackages.Clear();
 		Log.Clear();
 		EngineHost.Log = line => Log.AppendLine(line);
 		Scenes.Register();
 		beforeBoot?.Invoke();
 		EngineHost.Boot();
+	}
+
+	// Runs frames, each given 2 ms of real time for the loopback requests, until done holds (at most 30 s of game time
+	// by default).
+	public static bool Until(Func<bool> done, int frames = 1350)
+	{
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			EngineHost.Frame();
+			Thread.Sleep(2);
+		}
+		return done();
 	}
 
 	public static void Do(params string[] commands)
