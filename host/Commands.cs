@@ -47,7 +47,7 @@ public static class Commands
 				case "drag": Drag(new Vector2(Number(words[1]), Number(words[2]))); break;
 				case "pinch": Pinch(words[1] == "in"); break;
 				case "key":
-					EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+					for (int i = 1; i < words.Length; i++) EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[i], true));
 					EngineHost.RunFrames(2);
 					break;
 				case "click": Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words, 3, words.Length - 3) : null); break;
@@ -173,8 +173,16 @@ public static class Commands
 		EngineHost.Log("No method " + method + " on " + name);
 	}
 
+	// An object argument names an object of the loaded scene, active or not.
 	static object Argument(string text, Type type)
 	{
+		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+		{
+			foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+					if (t.name == text) return type == typeof(GameObject) ? t.gameObject : t.GetComponent(type) ?? throw new ArgumentException(text + " has no " + type.Name);
+			throw new ArgumentException("No object " + text);
+		}
 		if (type == typeof(string)) return text;
 		if (type == typeof(bool)) return bool.Parse(text);
 		if (type.IsEnum) return Enum.Parse(type, text);

@@ -13,6 +13,7 @@ public static partial class Scenes
 		zoom.enabled = false;
 		CameraZoomTutorial zoomTutorial = camera.gameObject.AddComponent<CameraZoomTutorial>();
 		zoomTutorial.enabled = false;
+		LevelsMenuTexts texts = Go("LevelsMenuTexts").AddComponent<LevelsMenuTexts>();
 
 		GameObject game = Go("Game");
 		zoom.background = zoomTutorial.background = Go("Background", game);
@@ -28,9 +29,9 @@ public static partial class Scenes
 		GameObject canvas = Canvas(true);
 		MenuManager manager = Manager(canvas, out GameObject background);
 		GameObject[] slots = new GameObject[3];
-		GameObject gameplay = Gameplay(canvas, true, slots, null);
-		HighScoreMenu highScore = HighScore(canvas, manager, null);
-		PauseMenu pause = Pause(canvas, manager, gameplay, null);
+		GameObject gameplay = Gameplay(canvas, true, slots, texts);
+		HighScoreMenu highScore = HighScore(canvas, manager, texts);
+		PauseMenu pause = Pause(canvas, manager, gameplay, texts);
 		GameObject black = Go("BlackBackground", canvas, false);
 		black.AddComponent<Image>();
 		CanvasGroup blackGroup = black.AddComponent<CanvasGroup>();
@@ -38,8 +39,9 @@ public static partial class Scenes
 		GameObject tutorialMenuGo = MenuGo("TutorialMenu", canvas);
 		TutorialMenu tutorialMenu = tutorialMenuGo.AddComponent<TutorialMenu>();
 		tutorialMenu.skipText = Go("Skip", tutorialMenuGo);
-		New(typeof(TextExtender), "skipText", tutorialMenu.skipText);
-		tutorialMenu.TapToContinueText = ((Component)New(typeof(TextExtender), "tapToContinueText", tutorialMenuGo)).gameObject;
+		Put(texts, tutorialMenu.skipText, "skipText");
+		Put(texts, tutorialMenuGo, "tapToContinueText");
+		tutorialMenu.TapToContinueText = texts.tapToContinueText.gameObject;
 		tutorialMenu.nextStepInTutorialButton = Button("NextStep", tutorialMenuGo).GetComponent<Button>();
 		tutorialMenu.particleInSceneHolder = new[] { Go("Particles1", game, false), Go("Particles2", game, false) };
 		Put(tutorialMenu, canvas, "centerTransform positionForTapHand positionForPanHand zoomHandAnimator tapHandAnimator");
@@ -163,16 +165,10 @@ public static partial class Scenes
 
 	// ---- menus of both ----
 
-	static void Label(object texts, GameObject parent, string field)
-	{
-		if (texts != null) Put(texts, parent, field);
-		else New(typeof(TextExtender), field, parent);
-	}
-
 	// 0 the three item slots, 1 pause, 2 hint (its pulse in child 0), 3 combo (its fill in child 1), 4 coins (the
 	// lost-coins animator in child 0, with its text), 5 the play time; then the top and bottom bars' colliders,
 	// named Buttons, so that a tap on a bar is no wrong answer.
-	static GameObject Gameplay(GameObject canvas, bool active, GameObject[] slots, object texts)
+	static GameObject Gameplay(GameObject canvas, bool active, GameObject[] slots, LevelsMenuTexts texts)
 	{
 		GameObject menu = MenuGo("GameplayMenu", canvas, active);
 		float top = view.y / 2 - 0.5f, bottom = -top;
@@ -183,10 +179,10 @@ public static partial class Scenes
 			slots[i].AddComponent<Animation>();
 			Make<TextExtender>("Text", Go("Card", slots[i]));
 		}
-		Label(texts, At(Button("PauseButton", menu), -8, top), "pauseBtn");
+		Put(texts, At(Button("PauseButton", menu), -8, top), "pauseBtn");
 		GameObject hint = At(Button("ButtonHint", menu), 8, bottom);
 		Make<Animation>("Pulse", hint);
-		Label(texts, hint, "hintBtn");
+		Put(texts, hint, "hintBtn");
 		GameObject combo = At(Go("Combo", menu), 5, top);
 		Go("ComboFrame", combo);
 		Make<Image>("ComboFull", combo);
@@ -197,20 +193,20 @@ public static partial class Scenes
 		return menu;
 	}
 
-	static HighScoreMenu HighScore(GameObject canvas, MenuManager manager, object texts)
+	static HighScoreMenu HighScore(GameObject canvas, MenuManager manager, LevelsMenuTexts texts)
 	{
 		GameObject menu = MenuGo("HighScoreMenu", canvas);
 		HighScoreMenu highScore = menu.AddComponent<HighScoreMenu>();
 		highScore.menuManagerScript = manager;
 		// Each card's clip calls up the next card; the stars card's fill schedules the next-star card.
 		highScore.highScoreAnimHolder = Card<ShowPointsWonCardAnimEvent>(menu, "HighScoreCard", highScore, 1.5f, "PlayPointsWon");
-		Label(texts, highScore.highScoreAnimHolder, "highScore");
+		Put(texts, highScore.highScoreAnimHolder, "highScore");
 		highScore.pointsWonAnimHolder = Card<ShowCoinsRewardAnimEvent>(menu, "PointsWonCard", highScore, 0.2f, "ShowFinishMenuCardSound", 1.2f, "PlayCoinsReward");
-		Label(texts, highScore.pointsWonAnimHolder, "pointsWon");
-		Label(texts, highScore.pointsWonAnimHolder, "pts");
+		Put(texts, highScore.pointsWonAnimHolder, "pointsWon");
+		Put(texts, highScore.pointsWonAnimHolder, "pts");
 		Put(highScore, highScore.pointsWonAnimHolder, "pointsWonText pointsToNextStarFinish");
 		highScore.coinsRewardAnimHolder = Card<ShowStarsInfoAnimEvent>(menu, "CoinsRewardCard", highScore, 0.2f, "ShowFinishMenuCardSound", 1.2f, "PlayStarsInfo");
-		Label(texts, highScore.coinsRewardAnimHolder, "coinsReward");
+		Put(texts, highScore.coinsRewardAnimHolder, "coinsReward");
 		highScore.starsInfoAnimHolder = Card<FillingTheStarsAnimEvent>(menu, "StarsInfoCard", highScore, 0.2f, "ShowFinishMenuCardSound", 0.8f, "FillTheStars");
 		Put(highScore, highScore.starsInfoAnimHolder, "finishStars");
 		highScore.bigStars = new BigStars();
@@ -226,9 +222,9 @@ public static partial class Scenes
 		highScore.nextStarsAnimHolder.AddComponent<ShowContinueButtonAnimEvent>().highScoreScript = highScore;
 		On(Clip(highScore.nextStarsAnimHolder), "", 1f, "ShowFinishMenuCardSound");
 		On(Clip(highScore.nextStarsAnimHolder), "", 1.5f, "ShowContinueButton");
-		Label(texts, highScore.nextStarsAnimHolder, "pointsToNextStar");
+		Put(texts, highScore.nextStarsAnimHolder, "pointsToNextStar");
 		highScore.btnContinue = Button("ContinueButton", menu, false);
-		Label(texts, highScore.btnContinue, "continueBtn");
+		Put(texts, highScore.btnContinue, "continueBtn");
 		return highScore;
 	}
 
@@ -240,15 +236,15 @@ public static partial class Scenes
 		return card;
 	}
 
-	static PauseMenu Pause(GameObject canvas, MenuManager manager, GameObject gameplay, object texts)
+	static PauseMenu Pause(GameObject canvas, MenuManager manager, GameObject gameplay, LevelsMenuTexts texts)
 	{
 		GameObject menu = MenuGo("PauseMenu", canvas);
 		PauseMenu pause = menu.AddComponent<PauseMenu>();
 		pause.gamePlayMenu = gameplay;
 		pause.menuManagerScript = manager;
-		Label(texts, menu, "pauseMenuTitle");
-		Label(texts, Button("ResumeButton", menu), "resumeBtn");
-		Label(texts, Button("QuitButton", menu), "quitBtn");
+		Put(texts, menu, "pauseMenuTitle");
+		Put(texts, Button("ResumeButton", menu), "resumeBtn");
+		Put(texts, Button("QuitButton", menu), "quitBtn");
 		Fill(pause, menu);
 		return pause;
 	}

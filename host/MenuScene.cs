@@ -28,7 +28,10 @@ public static partial class Scenes
 		loadingMark.gameObject.AddComponent<LoadingAnimEvent>().loadingAnimator = loadingMark;
 		On(loadingMark, "", 2.5f, "ShowStartButton");
 		On(loadingMark, "Base Layer.ShowStartBtnAnimation", 0.1f, "ShowStartButtonSound");
+		// The title's texts and start button show once the loading ends (after StartAwake has set their texts).
 		Put(texts, Button("StartButton", menus.logo), "startButton");
+		foreach (Component title in new Component[] { texts.hiddenObject, texts.gameName, texts.startButton.transform.parent })
+			Shows(loadingMark, "Base Layer.ShowStartBtnAnimation", 0f, title.gameObject);
 		Animator crossAnimator = Make<Animator>("StartCrossPromo", menus.logo);
 		GameObject cross = crossAnimator.gameObject;
 		CrossPromotionAnimEvent crossEvent = cross.AddComponent<CrossPromotionAnimEvent>();
@@ -42,6 +45,7 @@ public static partial class Scenes
 		Put(startCross, cross, "crossPromoGameName crossPromoGameImage");
 		startCross.crossPromoObjects = new[] { startCross.crossPromoGameName.gameObject, startCross.crossPromoGameImage.gameObject, Button("PlayNow", cross) };
 		Put(texts, cross, "freeSimilarGames");
+		Shows(crossAnimator, "Base Layer.CrosPromotion", 0f, texts.freeSimilarGames.gameObject);
 
 		// The world map: one card per world, 600 apart on the scrolled strip.
 		menus.world = MenuGo("WorldMenu", canvas);

@@ -11,9 +11,14 @@ public static partial class Scenes
 {
 	// The canvases of Tutorial and Level show the camera's full view (size 5.1) in world units.
 	static readonly Vector2 view = new Vector2(10.2f * Screen.width / Screen.height, 10.2f);
+	// The texts written in the scenes: LanguageManager's English strings, as it holds them before any language file is read.
+	static readonly Dictionary<string, string> written = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
 	public static void Register()
 	{
+		written.Clear();
+		foreach (FieldInfo f in typeof(LanguageManager).GetFields(BindingFlags.Static | BindingFlags.Public))
+			if (f.FieldType == typeof(string)) written[f.Name] = (string)f.GetValue(null);
 		EngineHost.RegisterScene("Start", BuildStart);
 		EngineHost.RegisterScene("Menu", BuildMenu);
 		EngineHost.RegisterScene("Loading", BuildLoading);
@@ -67,9 +72,8 @@ public static partial class Scenes
 		if (typeof(Transform).IsAssignableFrom(type)) return g.transform;
 		Component c = g.AddComponent(type);
 		if (c is SpriteRenderer renderer) renderer.sprite = new Sprite { name = name };
-		// A label starts with the game's string of its name, as the scene was written.
-		if (c is Text text && typeof(LanguageManager).GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.IgnoreCase) is FieldInfo s && s.FieldType == typeof(string))
-			text.text = (string)s.GetValue(null);
+		// A label starts with the text written in the scene under its name.
+		if (c is Text text && written.TryGetValue(name, out string s)) text.text = s;
 		return c;
 	}
 
@@ -106,6 +110,13 @@ public static partial class Scenes
 
 	// An event of the clip that the animator plays for key (see EngineHost.AddAnimationEvent).
 	static void On(Animator animator, string key, float time, string method) => EngineHost.AddAnimationEvent(animator, key, time, method);
+
+	// The clip that the animator plays for key shows g, hidden until then.
+	static void Shows(Animator animator, string key, float time, GameObject g)
+	{
+		g.SetActive(false);
+		EngineHost.AddAnimationEvent(animator, key, time, null, g);
+	}
 
 	static Animator Clip(GameObject g) => g.GetComponent<Animator>() ?? g.AddComponent<Animator>();
 
@@ -195,6 +206,7 @@ public static partial class Scenes
 		Put(loading, loading.errorWhileDownloadingTextObjects, "errorText1 errorText2");
 		loading.fillArea = Go("FillArea", g);
 		Put(loading, loading.fillArea, "loadingFill");
+		loading.loadingFill.fillAmount = 0;
 		Fill(loading, g);
 	}
 

@@ -77,12 +77,17 @@ public class NetworkTests
 	public void J6_LevelUpToNineLoadsAtOnceAndTheGameReturnsToTheMenu()
 	{
 		PlayLevel(3, Play.Offline);
+		string texts = "";
+		Assert.True(Play.Until(() =>
+		{
+			if (Play.Active("TimeAttackObjects") && !Play.Active("RegularObjects")) texts += Play.TextOf("loadingText") + "|";
+			return Play.Scene == "Level";
+		}));
+		// The bar fills from empty: 0 to 45 % a step a frame, then on to 100 %.
+		Assert.StartsWith("Loading... 0%|Loading... 5%|", texts);
+		Assert.Contains("Loading... 45%|Loading... 90%|", texts);
+		Assert.EndsWith("Loading... 100%|", texts);
 		Play.Do("wait 2");
-		Assert.True(Play.Active("TimeAttackObjects"));
-		Assert.False(Play.Active("RegularObjects"));
-		Assert.StartsWith("Loading... ", Play.TextOf("loadingText"));
-		Play.Do("wait 3");
-		Assert.Equal("Level", Play.Scene);
 		Assert.False(Directory.Exists(Path.GetDirectoryName(Bundle)));
 		Play.Do("key Escape", "wait 1", "click PauseMenu QuitButton", "wait 1");
 		Assert.Equal("Loading", Play.Scene);

@@ -246,8 +246,7 @@ public class SettingsShopTests
 		subject.ActivateInputField();
 		Play.Do("frames 1", "key Tab");
 		Assert.True(email.isFocused && !subject.isFocused);
-		EngineHost.PressKey(KeyCode.LeftShift);
-		Play.Do("key Tab");
+		Play.Do("key LeftShift Tab");
 		Assert.True(subject.isFocused && !email.isFocused);
 	}
 

@@ -62,9 +62,14 @@ public class TutorialTests
 	[Fact]
 	public void J16_SettingsReplayTheTutorial()
 	{
-		Play.Start(beforeBoot: () => PlayerPrefs.SetInt("isTutorial", 1));
+		Play.Start(beforeBoot: () =>
+		{
+			PlayerPrefs.SetInt("isTutorial", 1);
+			PlayerPrefs.SetString("choosenLanguage", "_fr");
+		});
 		Play.Do("wait 3", "click MenuController LogoHolderStartBtn", "wait 2", "click SettingsSubMenu LoadTutorial", "wait 1");
 		Assert.Equal("Tutorial", Play.Scene);
+		Assert.Equal("INDICE", Play.TextOf("hintBtn"));
 		Assert.Equal(0, GeneralSettings.isTutorial);
 		Assert.True(Play.Active("TutorialMenu"));
 	}

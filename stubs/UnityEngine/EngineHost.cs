@@ -15,7 +15,8 @@ namespace UnityEngine
 		public static string CachePath = Environment.GetEnvironmentVariable("UNITY_CACHE_PATH") ?? Path.Combine(Path.GetTempPath(), "Program", "Cache");
 		public static string DataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? AppContext.BaseDirectory;
 		public static string WebRoot = Environment.GetEnvironmentVariable("UNITY_WEB_ROOT");
-		public static List<string> InstalledPackages = new List<string>();
+		// The device's installed apps: UNITY_INSTALLED_PACKAGES, package names separated by commas.
+		public static List<string> InstalledPackages = new List<string>((Environment.GetEnvironmentVariable("UNITY_INSTALLED_PACKAGES") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
 		public static Action<string> Log = Console.WriteLine;
 		public static bool QuitRequested;
 
@@ -84,7 +85,10 @@ namespace UnityEngine
 				}
 			foreach (var e in animationEvents.ToArray())
 				if (e.time <= Time.time + 1e-4f && animationEvents.Remove(e) && e.animator && e.animator.gameObject.activeInHierarchy)
-					e.animator.gameObject.SendMessage(e.method, e.arg, SendMessageOptions.DontRequireReceiver);
+				{
+					if (e.method == null) ((GameObject)e.arg).SetActive(true);
+					else e.animator.gameObject.SendMessage(e.method, e.arg, SendMessageOptions.DontRequireReceiver);
+				}
 			foreach (MonoBehaviour mb in LiveBehaviours())
 				if (mb.started && mb.live) Message(mb, "LateUpdate");
 			foreach (MonoBehaviour mb in LiveBehaviours())
@@ -126,6 +130,8 @@ namespace UnityEngine
 		public static void EndTouch(int fingerId) => Input.EndTouch(fingerId);
 		public static void PressKey(KeyCode key) => Input.PressKey(key);
 
+		// An event of the clip that the animator plays for key; with no method, the clip shows the GameObject arg (its
+		// IsActive curve).
 		public static void AddAnimationEvent(Animator animator, string key, float time, string method, object arg = null)
 			=> animator.clipEvents.Add((key, time, method, arg));
 

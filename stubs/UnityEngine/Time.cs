@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static readonly Stopwatch clock = Stopwatch.StartNew();
+		static readonly Stopwatch clock = Stopwatch.StartNew(), frameClock = Stopwatch.StartNew();
 		static float now;
 		static int frames;
 
@@ -15,8 +15,13 @@ namespace UnityEngine
 		public static int frameCount => frames;
 		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 
+		// While a web request is in flight, a frame lasts its step in real time too, so game time does not run ahead
+		// of the answer.
 		internal static void Advance()
 		{
+			if (WebTransfer.inFlight > 0 && deltaTime > frameClock.Elapsed.TotalSeconds)
+				System.Threading.Thread.Sleep(TimeSpan.FromSeconds(deltaTime - frameClock.Elapsed.TotalSeconds));
+			frameClock.Restart();
 			now += deltaTime;
 			frames++;
 		}

@@ -13,6 +13,8 @@ namespace UnityEngine
 	internal sealed class WebTransfer
 	{
 		static readonly HttpClient s_Client = new HttpClient(new SocketsHttpHandler { ConnectTimeout = TimeSpan.FromSeconds(3) }) { Timeout = TimeSpan.FromSeconds(10) };
+		// The transfers not done yet (see Time.Advance).
+		internal static int inFlight;
 
 		readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
 		volatile bool m_Done;
@@ -27,6 +29,7 @@ namespace UnityEngine
 
 		public WebTransfer(string url, HttpMethod method, byte[] body, string contentType)
 		{
+			Interlocked.Increment(ref inFlight);
 			Task.Run(() => Run(url, method, body, contentType));
 		}
 
@@ -75,6 +78,7 @@ namespace UnityEngine
 				error = e is TaskCanceledException && !m_Cancel.IsCancellationRequested ? "Request timeout" : e.Message;
 			}
 			m_Done = true;
+			Interlocked.Decrement(ref inFlight);
 		}
 
 		public void Cancel()
