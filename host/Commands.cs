@@ -189,7 +189,7 @@ public static class Commands
 		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
-	// The loaded scene's active objects as a tree, with texts, fills, buttons and the camera.
+	// The loaded scene's active objects as a tree, with texts, fills, buttons, the focused field and the camera.
 	static void Show()
 	{
 		Scene scene = SceneManager.GetActiveScene();
@@ -205,6 +205,7 @@ public static class Commands
 		if (t.GetComponent<Text>() is Text text) tree.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
 		if (t.GetComponent<Image>() is Image image) tree.Append(" fill=").Append(image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
 		if (t.GetComponent<Button>() is Button button) tree.Append(button.interactable ? " [button]" : " [button off]");
+		if (t.GetComponent<InputField>() is InputField field && field.isFocused) tree.Append(" [focused]");
 		if (t.GetComponent<HiddenObject>() is HiddenObject hidden && !string.IsNullOrEmpty(hidden.translatedWord))
 			tree.Append(" word=\"").Append(hidden.translatedWord).Append('"');
 		if (t.GetComponent<Camera>() is Camera camera)
