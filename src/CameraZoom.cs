@@ -36,9 +36,13 @@ public class CameraZoom : MonoBehaviour
 		Variables.isZooming = Variables.isZoomedIn = Variables.isMovingZoomedImage = false;
 	}
 
+	// A zoom-out asked for while a zoom runs starts none.
 	public void StartZoomingOut(Action onZoomedOut)
 	{
-		StartCoroutine(Zoom(maxCameraSize, onZoomedOut));
+		if (!isZoomRunning)
+		{
+			StartCoroutine(Zoom(maxCameraSize, onZoomedOut));
+		}
 	}
 
 	void Update()

@@ -227,6 +227,7 @@ public class CharacterMenu : MonoBehaviour
                 menuManager.ShowMenu(gameControllerMenu.menus.world);
                 menuManager.EnableObject(gameControllerMenu.menus.settingsSub);
                 menuManager.DisableObject(gameControllerMenu.menus.crosPromo);
+                blackBackground.SetActive(false);
                 GeneralSettings.crossPromoQuitMenuActive = false;
             }
             else

@@ -140,10 +140,11 @@ public class LevelRulesTests
 	public void J10_HintWhenZoomedInZoomsOutFirst()
 	{
 		GameControllerBaseClass game = LevelTests.StartLevel(0);
-		Play.Do("wait 5", "pinch in", "wait 1", "click GameController Hint", "frames 2");
+		// A second press while the view zooms out charges nothing more.
+		Play.Do("wait 5", "pinch in", "wait 1", "click GameController Hint", "frames 2", "click GameController Hint");
 		Assert.False(Play.Active("Hint"));
 		Assert.True(Camera.main.orthographicSize > 2.5f);
-		Play.Do("wait 0.5");
+		Play.Do("wait 1");
 		Assert.Equal(5.1f, Camera.main.orthographicSize);
 		Assert.True(Play.Active("Hint"));
 		Assert.Equal(200, GeneralSettings.coins);

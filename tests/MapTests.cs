@@ -160,6 +160,29 @@ public class MapTests
 		Assert.False(Play.Active(arrow));
 	}
 
+	// World 2 opened after world 1: its cards tell the points to the next star, and its arrow leads to its own last
+	// open level.
+	[Fact]
+	public void J5_WorldTwoAfterWorldOneShowsItsPointsAndItsArrowLeadsToItsLastOpenLevel()
+	{
+		WorldMap(() =>
+		{
+			Progress(10)();
+			PlayerPrefs.SetInt("world2Unlocked", 1);
+			for (int i = 11; i <= 14; i++) PlayerPrefs.SetInt("unlockedLevel" + i, 1);
+			PlayerPrefs.SetInt("numberOfUnlockedLevelInWorld2", 4);
+		});
+		Play.Do("click MenuController LoadWorld 0", "wait 1", "key Escape", "wait 1", "click MenuController LoadWorld 1", "wait 1");
+		Assert.Equal("Points to next star: 40,000", Map(1).pointsToNextStar[0].text);
+		Assert.False(Play.Active("RightButton"));
+		for (int i = 0; i < 3; i++) Play.Do("drag 400 0", "wait 1");
+		Assert.True(Play.Active("Level12"));
+		Assert.True(Play.Active("RightButton"));
+		Play.Do("click ScrollView ScrollRightToUnlocked", "wait 2");
+		Assert.True(Play.Active("Level14"));
+		Assert.False(Play.Active("RightButton"));
+	}
+
 	[Fact]
 	public void J14_CharacterTellsTheStarsStillNeededWhenLevelNineOpensThenSkipAndClose()
 	{
@@ -240,6 +263,7 @@ public class MapTests
 		Play.Do("click CharacterMenu QuitGameButton 0", "wait 1");
 		Assert.True(Play.Active("WorldMenu"));
 		Assert.False(Play.Active("CrossPromoMenu"));
+		Assert.False(Play.Active("BlackBackground"));
 		Assert.False(EngineHost.QuitRequested);
 	}
 

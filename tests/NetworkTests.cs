@@ -150,6 +150,19 @@ public class NetworkTests
 		Assert.False(Play.Get<Menu>("TurnWiFiOnMenu").IsOpen);
 	}
 
+	// Once the cross promotion's one-time check has run, the map's repeating check still follows the network.
+	[Fact]
+	public void J24_WiFiIconFollowsTheNetworkAfterAOneTimeCheck()
+	{
+		BootTests.WorldMap(Cdn.Root);
+		Assert.True(Play.Until(() => AssetsController.Instance.getAssetBundle() != null));
+		Assert.False(Play.Active("WiFiIcon"));
+		EngineHost.WebRoot = Play.Offline;
+		Assert.True(Play.Until(() => Play.Active("WiFiIcon"), 150));
+		EngineHost.WebRoot = Cdn.Root;
+		Assert.True(Play.Until(() => !Play.Active("WiFiIcon"), 150));
+	}
+
 	[Fact]
 	public void J25_CrossPromotionShowsAGameFromTheCdnAndOpensItsStorePage()
 	{

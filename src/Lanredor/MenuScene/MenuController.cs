@@ -259,6 +259,7 @@ public class MenuController : MonoBehaviour
 
     private IEnumerator CoroutineStart(GameObject levelMenu)
     {
+        SetPointsToNextStars();
         while (levelMenu.activeInHierarchy == false)
         {
             yield return null;
@@ -267,7 +268,6 @@ public class MenuController : MonoBehaviour
         Variables.mainMenuOn = true;
         Variables.settingsOn = false;
         UnlockNextLevel();
-        SetPointsToNextStars();
         FillStarsInMainMenu();
 
         int i = 0;

@@ -1,8 +1,8 @@
 /*
  * Checks whether the internet can be reached by requesting GeneralSettings.testURL; an answer
- * without an error counts as reachable. The result goes to the observer that asked last, the
- * MenuController or the AssetsController. A positive interval checks again after that many
- * seconds for as long as the observer exists; any other value checks once. Made on first use and
+ * without an error counts as reachable. Each check reports to the observer set when it started,
+ * the MenuController or the AssetsController. A positive interval checks again after that many
+ * seconds for as long as its observer exists; any other value checks once. Made on first use and
  * kept across scenes.
  */
 using System.Collections;
@@ -16,6 +16,7 @@ namespace Lanredor.Network
 		private static NetworkInformations instance;
 
 		private MonoBehaviour observer;
+		private Coroutine repeatingCheck;
 
 		public static NetworkInformations Instance
 		{
@@ -35,14 +36,22 @@ namespace Lanredor.Network
 			this.observer = observer;
 		}
 
-		// A new start replaces the check that runs, so only one check reports at a time.
+		// Only a new repeating check replaces the repeating one; a one-time check runs beside it.
 		public void StartCheckInternetReachabilityCoroutine(float seconds)
 		{
-			StopAllCoroutines();
-			StartCoroutine(CheckInternetReachability(seconds));
+			if (seconds <= 0)
+			{
+				StartCoroutine(CheckInternetReachability(seconds, observer));
+				return;
+			}
+			if (repeatingCheck != null)
+			{
+				StopCoroutine(repeatingCheck);
+			}
+			repeatingCheck = StartCoroutine(CheckInternetReachability(seconds, observer));
 		}
 
-		private IEnumerator CheckInternetReachability(float seconds)
+		private IEnumerator CheckInternetReachability(float seconds, MonoBehaviour observer)
 		{
 			do
 			{

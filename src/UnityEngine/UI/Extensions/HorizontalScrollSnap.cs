@@ -355,11 +355,12 @@ namespace UnityEngine.UI.Extensions
 		public int GetLastUnlockedLevelNumber()
 		{
 			// Returns the highest index in 0..elementsLevels.Length-1 whose isLevelUnlocked flag
-			// is 1, or 0 when none is set; the result is used as an index into PositionsLevels.
+			// in the open world (currentWorld * 10 + i) is 1, or 0 when none is set; the result is
+			// used as an index into PositionsLevels.
 			int lastUnlockedLevel = 0;
 			for(int i = 0; i <= (elementsLevels.Length - 1); i++)
 			{
-				if(Variables.isLevelUnlocked[i] == 1)
+				if(Variables.isLevelUnlocked[GeneralSettings.currentWorld * 10 + i] == 1)
 				{
 					lastUnlockedLevel = i;
 				}
