@@ -19,8 +19,8 @@ namespace UnityEngine
 		// of the answer.
 		internal static void Advance()
 		{
-			if (WebTransfer.inFlight > 0 && deltaTime > frameClock.Elapsed.TotalSeconds)
-				System.Threading.Thread.Sleep(TimeSpan.FromSeconds(deltaTime - frameClock.Elapsed.TotalSeconds));
+			double rest = deltaTime - frameClock.Elapsed.TotalSeconds;
+			if (WebTransfer.inFlight > 0 && rest > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(rest));
 			frameClock.Restart();
 			now += deltaTime;
 			frames++;
