@@ -29,9 +29,10 @@ public static partial class Scenes
 		On(loadingMark, "", 2.5f, "ShowStartButton");
 		On(loadingMark, "Base Layer.ShowStartBtnAnimation", 0.1f, "ShowStartButtonSound");
 		// The title's texts and start button show once the loading ends (after StartAwake has set their texts).
-		Put(texts, Button("StartButton", menus.logo), "startButton");
-		foreach (Component title in new Component[] { texts.hiddenObject, texts.gameName, texts.startButton.transform.parent })
-			Shows(loadingMark, "Base Layer.ShowStartBtnAnimation", 0f, title.gameObject);
+		GameObject startButton = Button("StartButton", menus.logo);
+		Put(texts, startButton, "startButton");
+		foreach (GameObject title in new[] { texts.hiddenObject.gameObject, texts.gameName.gameObject, startButton })
+			Shows(loadingMark, "Base Layer.ShowStartBtnAnimation", 0f, title);
 		Animator crossAnimator = Make<Animator>("StartCrossPromo", menus.logo);
 		GameObject cross = crossAnimator.gameObject;
 		CrossPromotionAnimEvent crossEvent = cross.AddComponent<CrossPromotionAnimEvent>();
