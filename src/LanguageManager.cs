@@ -131,7 +131,7 @@ public class LanguageManager : MonoBehaviour
         #region Fix.
         if (choosenLanguage == ArabicString)
         {
-            for (int i = 119, count = words.xml.Count; i < count; i++)
+            for (int i = 125, count = words.xml.Count; i < count; i++)
             {
                 words.xml[i] = ArabicSupport.ArabicFixer.Fix(words.xml[i], false, false);
             }

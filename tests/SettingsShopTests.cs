@@ -100,6 +100,14 @@ public class SettingsShopTests
 		// Letters come as their joined presentation forms, and the first letter (teh, initial form) ends the first line.
 		Assert.DoesNotContain(lines[0] + lines[1], c => c >= '\u0621' && c <= '\u064A');
 		Assert.Equal('\uFE97', lines[0].Last());
+		Assert.Contains("ﻥﺎﺠﻨﻓ", LanguageManager.words.xml);
+
+		// Only the hidden objects' words are shaped ahead; the game name and the first tutorial sentence once, where they show.
+		Play.Start(keepSavedData: true);
+		Play.Do("wait 3");
+		Assert.Equal("ءﺎﻳﺯﻷﺍ ﺮﺠﺘﻣ", Play.TextOf("gameName"));
+		Play.Do("click MenuController LogoHolderStartBtn", "wait 2", "click SettingsSubMenu LoadTutorial", "wait 1", "click TutorialMenu SkipText");
+		Assert.StartsWith(" ﺎﻧﺃ !ﺎﺒﺣﺮﻣ\n", Play.TextOf("frameText"));
 	}
 
 	[Fact]
