@@ -272,6 +272,7 @@ public class AssetsController : MonoBehaviour
 
         if (www.error != null)
         {
+            www.Dispose();
             if (SceneManager.GetActiveScene().name.Equals(Variables.loadingSceneString))
             {
                 GameObject loadingObj = GameObject.FindGameObjectWithTag(loadingControllerString);
@@ -370,6 +371,10 @@ public class AssetsController : MonoBehaviour
         }
         else if (typeOfAsset == Enums.TypeOfFilesForDownload.CROSSPROMO_AB)
         {
+            if (assetBundleVariable != null)
+            {
+                assetBundleVariable.Unload(true);
+            }
             bundleLoadRequest = AssetBundle.LoadFromFileAsync(pathOnDisk);
         }
         if (typeOfAsset == Enums.TypeOfFilesForDownload.CROSSPROMO_AB || typeOfAsset == Enums.TypeOfFilesForDownload.SCENE)

@@ -177,6 +177,7 @@ public class CharacterMenu : MonoBehaviour
         if (CharacterMenuPhases == Enums.CharacterMenuPhases.SHOW_4)
         {
             this.nextStepInTutorialButton.interactable = false;
+            TapToContinueText.SetActive(false);
             yesNoButtons.SetActive(true);
         }
     }

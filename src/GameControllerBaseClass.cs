@@ -772,7 +772,7 @@ public class GameControllerBaseClass : MonoBehaviour
         Variables.pauseOn = false;
         if (!game.activeSelf)
             game.SetActive(true);
-        if (GeneralSettings.currentLevel % 2 == 0)
+        if (GeneralSettings.currentLevel % 2 == 0 && !Variables.testLanguagesStatic)
             StartCoroutine(Playtimer());
         else
             StartCoroutine(CountdownTimer());

@@ -226,6 +226,7 @@ public class GeneralSettings : MonoBehaviour
 			scenesVersionFromNet= '*';
 			jsonVersionFromNet='*';
 		}
+		www.Dispose();
 		www = new WWW(versionsDownloadLinkCrossPromo);	
 		while (!www.isDone){
 			yield return null;

@@ -174,8 +174,9 @@ public class HighScoreMenu : MonoBehaviour
 			// band's 0.2 slice: band k targets (points - previous threshold) / (threshold k -
 			// previous threshold) * 0.2 + 0.2 * (k - 1). For thresholds 1000 and 2000 with 1500
 			// points, that gives 500 / 1000 * 0.2 + 0.2 = 0.3. The bar then grows by 0.1 per
-			// second, two seconds per star, and reveals at most one new star per frame. The result
-			// is written back to fillAmountForStarsByLevel on every frame.
+			// second up to that target, never past it, two seconds per star, and reveals at most
+			// one new star per frame. The result is written back to fillAmountForStarsByLevel on
+			// every frame.
 			FillStarsInFinishMenu();
 		}
 	}
@@ -353,10 +354,10 @@ public class HighScoreMenu : MonoBehaviour
 			newFillAmount = ((float)GeneralSettings.points[GeneralSettings.currentLevel] / (float)GeneralSettings.pointsForFirstStarInLevel[GeneralSettings.currentLevel]) * 0.2f;
 
 			// Check if first star will be erned
-			if (finishStars.fillAmount <= newFillAmount)
+			if (finishStars.fillAmount < newFillAmount)
 			{
 				// Fill finish stars
-				finishStars.fillAmount += 0.1f * Time.deltaTime;
+				finishStars.fillAmount = Mathf.Min(finishStars.fillAmount + 0.1f * Time.deltaTime, newFillAmount);
 
 				// Go to the next isArcade rewards
 				if (finishStars.fillAmount >= 0.2f && bigStars.finishBigStar1.activeInHierarchy == false)
@@ -394,10 +395,10 @@ public class HighScoreMenu : MonoBehaviour
 			newFillAmount = (((float)GeneralSettings.points[GeneralSettings.currentLevel] - (float)GeneralSettings.pointsForFirstStarInLevel[GeneralSettings.currentLevel]) / ((float)GeneralSettings.pointsForSecondStarInLevel[GeneralSettings.currentLevel] - (float)GeneralSettings.pointsForFirstStarInLevel[GeneralSettings.currentLevel])) * 0.2f + 0.2f;
 
 			// Check if first star will be erned
-			if (finishStars.fillAmount <= newFillAmount)
+			if (finishStars.fillAmount < newFillAmount)
 			{
 				// Fill finish stars
-				finishStars.fillAmount += 0.1f * Time.deltaTime;
+				finishStars.fillAmount = Mathf.Min(finishStars.fillAmount + 0.1f * Time.deltaTime, newFillAmount);
 
 				// Go to the next isArcade rewards
 				if (finishStars.fillAmount >= 0.2f && bigStars.finishBigStar1.activeInHierarchy == false)
@@ -448,10 +449,10 @@ public class HighScoreMenu : MonoBehaviour
 			newFillAmount = (((float)GeneralSettings.points[GeneralSettings.currentLevel] - (float)GeneralSettings.pointsForSecondStarInLevel[GeneralSettings.currentLevel]) / ((float)GeneralSettings.pointsForThirdStarInLevel[GeneralSettings.currentLevel] - (float)GeneralSettings.pointsForSecondStarInLevel[GeneralSettings.currentLevel])) * 0.2f + 0.4f;
 
 			// Check if first star will be erned
-			if (finishStars.fillAmount <= newFillAmount)
+			if (finishStars.fillAmount < newFillAmount)
 			{
 				// Fill finish stars
-				finishStars.fillAmount += 0.1f * Time.deltaTime;
+				finishStars.fillAmount = Mathf.Min(finishStars.fillAmount + 0.1f * Time.deltaTime, newFillAmount);
 
 				// Go to the next isArcade rewards
 				if (finishStars.fillAmount >= 0.2f && bigStars.finishBigStar1.activeInHierarchy == false)
@@ -515,10 +516,10 @@ public class HighScoreMenu : MonoBehaviour
 			newFillAmount = (((float)GeneralSettings.points[GeneralSettings.currentLevel] - (float)GeneralSettings.pointsForThirdStarInLevel[GeneralSettings.currentLevel]) / ((float)GeneralSettings.pointsForFourthStarInLevel[GeneralSettings.currentLevel] - (float)GeneralSettings.pointsForThirdStarInLevel[GeneralSettings.currentLevel])) * 0.2f + 0.6f;
 
 			// Check if first star will be erned
-			if (finishStars.fillAmount <= newFillAmount)
+			if (finishStars.fillAmount < newFillAmount)
 			{					
 				// Fill finish stars
-				finishStars.fillAmount += 0.1f * Time.deltaTime;
+				finishStars.fillAmount = Mathf.Min(finishStars.fillAmount + 0.1f * Time.deltaTime, newFillAmount);
 
 				// Go to the next isArcade rewards
 				if (finishStars.fillAmount >= 0.2f && bigStars.finishBigStar1.activeInHierarchy == false)
@@ -596,7 +597,7 @@ public class HighScoreMenu : MonoBehaviour
 			if (finishStars.fillAmount < newFillAmount)
 			{	
 				// Fill finish stars
-				finishStars.fillAmount += 0.1f * Time.deltaTime;
+				finishStars.fillAmount = Mathf.Min(finishStars.fillAmount + 0.1f * Time.deltaTime, newFillAmount);
 				
 				// Go to the next isArcade rewards
 				if (finishStars.fillAmount >= 0.2f && bigStars.finishBigStar1.activeInHierarchy == false)
@@ -673,8 +674,8 @@ public class HighScoreMenu : MonoBehaviour
 				// Show next star canvas
 				if (invokeNextStar == false)
 				{
-					// The fifth band tests with a strict <, because a target of exactly 1.0 could
-					// never be passed with <= once the fill is capped at 1. Past the fifth
+					// Every band stops the fill at its target and tests with a strict <, so
+					// reaching the target ends the growth here, a target of 1.0 too. Past the fifth
 					// threshold, the next branch has no target: it keeps adding fill up to the
 					// cap. It calls ShowNextStarInfo directly when the fifth star appears, and
 					// again on each later frame while starsWonInLevel stays 5.

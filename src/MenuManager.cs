@@ -14,8 +14,7 @@ using System;
 /// <summary>
 /// ShowMenuMapBottom and ShowMenuStory pick fixed entries 9 and 10 of disabledObjects, so the
 /// inspector order of that array matters and it needs at least eleven entries. ShowMenuMapBottom
-/// deactivates the previous menu outright instead of closing it through IsOpen, and ShowMenuStory
-/// activates its menu without setting IsOpen.
+/// deactivates the previous menu outright instead of closing it through IsOpen.
 /// </summary>
 public class MenuManager : MonoBehaviour
 {
@@ -70,7 +69,7 @@ public class MenuManager : MonoBehaviour
 	private void Start()
 	{
 		// Disable object for no map scene
-		if (SceneManager.GetActiveScene().name != "MapScene" && this.CurrentMenu.gameObject != null)
+		if (SceneManager.GetActiveScene().name != "MapScene" && this.CurrentMenu != null)
 		{
 			// Shows object 
 			this.ShowMenu(this.CurrentMenu.gameObject);
@@ -365,6 +364,9 @@ public class MenuManager : MonoBehaviour
 
 		// Activate main menu of the scene
 		this.CurrentMenu.gameObject.SetActive(true);
+
+		// Set menu to open state
+		this.CurrentMenu.IsOpen = true;
 	}
 
 	/////////////////////////////////////////////////////////////////////////////////////

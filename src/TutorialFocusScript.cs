@@ -44,7 +44,7 @@ public class TutorialFocusScript : MonoBehaviour
         }
         while (stateInfo.normalizedTime < 1f);
         yield return new WaitForSeconds(1f);
-        while (Vector3.Distance(base.transform.position, this.gameController.hiddenObjectsInThisGame[0].transform.position) > 1f)
+        while (Vector3.Distance(base.transform.position, destination) > 1f)
         {
             yield return null;
             base.transform.position = Vector3.MoveTowards(base.transform.position, destination, Time.deltaTime * smoothFactor);

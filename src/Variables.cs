@@ -203,10 +203,11 @@ public class Variables : MonoBehaviour {
 			
 
 			
-			// Gives every world an unlocked-level count of 10.
+			// Gives every world but the last an unlocked-level count of 10; the last gets the
+			// remainder of the level count, or 10 when there is none.
 			for(int i = 0; i < GeneralSettings.numberOfWorlds; i++){
 				
-				if(i < GeneralSettings.numberOfWorlds){
+				if(i < GeneralSettings.numberOfWorlds - 1){
 					GeneralSettings.numberOfUnlockedLevelsInWorld[i] = 10;
 				}else{
 					if(GeneralSettings.numberOfLevels % 10 != 0){

@@ -18,10 +18,13 @@ public class LevelRulesTests
 	[InlineData(6, 2000000, 3, 0.705f, 520000)]
 	[InlineData(2, 1300000, 4, 0.826f, 600000)]
 	[InlineData(8, 5000000, 5, 1f, 0)]
-	public void J12_StarThresholdsByLevelAndTheFinishBarBands(int level, int before, int stars, float fill, int toNextStar)
+	[InlineData(1, 997500, 1, 0.3995f, 2500, 0.201f)] // just under the second star: the bar stops at its target
+	public void J12_StarThresholdsByLevelAndTheFinishBarBands(int level, int before, int stars, float fill, int toNextStar, float savedFill = 0)
 	{
 		GameControllerBaseClass game = LevelTests.StartLevel(level, () =>
 		{
+			PlayerPrefs.SetFloat("fillAmountForStarsInLevel" + (level + 1), savedFill);
+			PlayerPrefs.SetInt("starsWonLevel" + (level + 1), (int)(savedFill / 0.2f));
 			PlayerPrefs.SetInt("pointsInLevel" + (level + 1), before);
 			PlayerPrefs.SetInt("highScoreInLevel" + (level + 1), 9000000);
 		});
@@ -201,6 +204,19 @@ public class LevelRulesTests
 		string time = Level.timeText.text;
 		Play.Do("wait 1.5");
 		Assert.NotEqual(time, Level.timeText.text);
+	}
+
+	// In Arabic each shaped line is typed from its end to its first letter: the typed sentence is the whole sentence.
+	[Fact]
+	public void J13_InArabicTheCharacterTypesEachLineWhole()
+	{
+		LevelTests.StartLevel(0, () => PlayerPrefs.SetString("choosenLanguage", "_ar"),
+			() => LanguageManager.LevelsCharacterSentences.Add(new List<string> { "ابحث عن الأكواب.", "ابحث عن الأكواب." }));
+		Play.Do("frames 2", "click CharacterMenu Next");
+		string whole = Play.TextOf("FrameText");
+		Play.Do("click CharacterMenu Next", "wait 2");
+		Assert.True(Play.Active("tapToContinueText"));
+		Assert.Equal(whole.Replace("\n", Environment.NewLine) + Environment.NewLine, Play.TextOf("FrameText"));
 	}
 
 	// Odd levels and later games of a level have nothing to say even with sentences: ready-go shows at once.

@@ -159,6 +159,7 @@ public class LevelTests
 		Play.Do("wait 5", "click GameController PauseGame", "wait 2");
 		Assert.True(Play.Active("PauseMenu"));
 		Assert.False(Play.Active("GameplayMenu"));
+		Assert.False(Play.Active("SceneHolder1(Clone)"));
 		Assert.True(Variables.pauseOn);
 		string paused = game.timeText.text;
 		Play.Do("wait 2");

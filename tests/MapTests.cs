@@ -183,6 +183,20 @@ public class MapTests
 		Assert.False(Play.Active("RightButton"));
 	}
 
+	// The last page removed while it is shown: the view goes to the new last page.
+	[Fact]
+	public void J5_RemovingTheLastPageWhileItIsShownShowsTheNewLastPage()
+	{
+		WorldMap();
+		Play.Do("click MenuController LoadWorld 0", "wait 1");
+		HorizontalScrollSnap snap = Play.Get<HorizontalScrollSnap>("ScrollView");
+		while (snap.CurrentPage < 14) snap.NextScreen();
+		snap.RemoveChild(14, out GameObject removed);
+		Assert.Equal(13, snap.CurrentPage);
+		snap.NextScreen();
+		Assert.Equal(13, snap.CurrentPage);
+	}
+
 	[Fact]
 	public void J14_CharacterTellsTheStarsStillNeededWhenLevelNineOpensThenSkipAndClose()
 	{

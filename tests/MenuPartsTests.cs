@@ -44,8 +44,8 @@ public class MenuPartsTests
 		Assert.Equal((true, false), (menus.feedback.activeSelf, Of(menus.feedback).IsOpen));
 		manager.ShowMenuMapBottom(); // entry 9 of the hidden objects
 		Assert.Equal((false, true), (menus.rateUs.activeSelf, Of(manager.disabledObjects[9]).IsOpen));
-		manager.ShowMenuStory(); // entry 10, shown without opening
-		Assert.Equal((false, true, false), (Of(manager.disabledObjects[9]).IsOpen, manager.disabledObjects[10].activeSelf, manager.CurrentMenu.IsOpen));
+		manager.ShowMenuStory(); // entry 10
+		Assert.Equal((false, true, true), (Of(manager.disabledObjects[9]).IsOpen, manager.disabledObjects[10].activeSelf, manager.CurrentMenu.IsOpen));
 		manager.DisableObject(menus.feedback);
 		manager.EnableObject(menus.videoForCoins);
 		Assert.Equal((false, true), (menus.feedback.activeSelf, menus.videoForCoins.activeSelf));

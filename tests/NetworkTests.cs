@@ -94,6 +94,9 @@ public class NetworkTests
 		Play.Do("wait 5");
 		Assert.Equal("Menu", Play.Scene);
 		Assert.True(Play.Active("LevelMenu1"));
+		// The menu's cross-promotion check loads the cached bundle again.
+		Play.Do("wait 6");
+		Assert.NotNull(AssetsController.Instance.getAssetBundle());
 	}
 
 	// The saved scenes version against the CDN's: the same reuses the cached bundle, a changed one downloads it
@@ -138,6 +141,9 @@ public class NetworkTests
 	{
 		BootTests.WorldMap(Play.Offline);
 		Assert.True(Play.Until(() => Play.Active("WiFiIcon")));
+		// With no cross-promotion bundle cached, the menu's check of it ends.
+		Play.Do("wait 4");
+		Assert.True(AssetsController.Instance.GetCheckingDone());
 		Play.Do("click MenuController ClickOnTurnWiFiOnIcon", "wait 1");
 		Assert.StartsWith("Please turn on your internet", Play.TextOf("wiFiNetworkCard"));
 		Assert.False(Play.Active("SettingsSubMenu"));

@@ -21,6 +21,8 @@ public class TutorialTests
 		// Nothing is found before the focus circle has reached the object.
 		Play.Do("tap Object_1", "wait 1");
 		Assert.DoesNotContain("soundCorrect", Play.Log.ToString());
+		// The focus circle goes to the object's pivot, which the art may place away from the object's root.
+		Play.Get("Object_1").transform.Find("AnimationHolder/Pivot").localPosition = new Vector3(1.5f, 0, 0);
 		Step(LanguageManager.TutorialSentance);
 		Play.Do("wait 3");
 		Assert.True(Play.Active("tapHandAnimator"));

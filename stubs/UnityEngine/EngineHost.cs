@@ -116,7 +116,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToArray()) MarkDestroyed(g);
 			objects.Clear(); pendingWake.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); animationEvents.Clear();
-			scenes.Clear(); assetBuilders.Clear(); assets.Clear();
+			scenes.Clear(); assetBuilders.Clear(); assets.Clear(); AssetBundle.loaded.Clear();
 			buildDepth = assetDepth = 0;
 			pendingLoad = null;
 			QuitRequested = quitHandled = false;

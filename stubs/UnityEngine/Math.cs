@@ -104,6 +104,7 @@ namespace UnityEngine
 		public static int Abs(int v) => Math.Abs(v);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
+		public static int Max(int a, int b) => a > b ? a : b;
 		public static int FloorToInt(float v) => (int)Math.Floor(v);
 	}
 

@@ -1188,7 +1188,7 @@ public class MenuController : MonoBehaviour
 
         if (GeneralSettings.chosenCrossPromoGames != null)
         {
-            for (int i = 0, j = chosenGames.Count; i < j; i++)
+            for (int i = 0, j = Mathf.Min(chosenGames.Count, GeneralSettings.chosenCrossPromoGames.Length); i < j; i++)
             {
                 chosenGames[i] = GeneralSettings.chosenCrossPromoGames[i];
             }
@@ -1204,7 +1204,7 @@ public class MenuController : MonoBehaviour
 
         if (bundle && !string.IsNullOrEmpty(asset))
         {
-            for (int i = 0, j = exitCrossPromo.crossPromoGameImages.Length; i < j; i++)
+            for (int i = 0, j = Mathf.Min(exitCrossPromo.crossPromoGameImages.Length, chosenGames.Count); i < j; i++)
             {
                 string newGameIconLink = (string)games[gameString][chosenGames[i]][gameIconLinkString];
                 string newGameIcon = Path.GetFileName(newGameIconLink).Replace(".png", string.Empty);

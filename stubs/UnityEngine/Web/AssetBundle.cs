@@ -1,12 +1,18 @@
 // Stand-in for the Unity engine: AssetBundle (the host's prefabs, blank art), AssetBundleCreateRequest and Caching.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
 	public class AssetBundle : Object
 	{
+		// The paths of the bundles loaded and not unloaded yet.
+		internal static readonly HashSet<string> loaded = new HashSet<string>();
+		string path;
+
 		// A path into the app package opens the host's assets; any other path the file on disk, none when it is missing.
+		// A file that is loaded already is not loaded again until its bundle is unloaded.
 		public static AssetBundle LoadFromFile(string path)
 		{
 			if (!path.StartsWith("jar:file://") && !File.Exists(path))
@@ -14,7 +20,12 @@ namespace UnityEngine
 				Debug.LogError("Unable to open archive file: " + path);
 				return null;
 			}
-			return new AssetBundle { name = Path.GetFileName(path) };
+			if (!loaded.Add(path))
+			{
+				Debug.LogError("Bundle already loaded: " + path);
+				return null;
+			}
+			return new AssetBundle { name = Path.GetFileName(path), path = path };
 		}
 
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path) =>
@@ -30,7 +41,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void Unload(bool unloadAllLoadedObjects) => destroyed = true;
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			destroyed = true;
+			loaded.Remove(path);
+		}
 	}
 
 	public class AssetBundleCreateRequest : AsyncOperation

@@ -110,7 +110,7 @@ namespace UnityEngine.UI.Extensions
 					// Each page position is recorded by moving the ScrollRect to a normalized stop
 					// and reading the content position back; for example, 5 pages give stops 0,
 					// 0.25, 0.5, 0.75 and 1.
-					_scroll_rect.horizontalNormalizedPosition = (float)i / (_screens - 1);
+					_scroll_rect.horizontalNormalizedPosition = (float)i / Mathf.Max(_screens - 1, 1);
 					_positions.Add(ScreensContainer.localPosition);
 				}
 			}
@@ -132,7 +132,7 @@ namespace UnityEngine.UI.Extensions
 			PositionsLevels.RemoveRange(j, PositionsLevels.Count - j);
 
 			// set first
-			_scroll_rect.horizontalNormalizedPosition = (float)(StartingScreen - 1) / (_screens - 1);
+			_scroll_rect.horizontalNormalizedPosition = (float)(StartingScreen - 1) / Mathf.Max(_screens - 1, 1);
 		}
 
 		private void Start(){
@@ -303,7 +303,7 @@ namespace UnityEngine.UI.Extensions
 			_scroll_rect.horizontalNormalizedPosition = 0;
 			
 			GO.transform.SetParent(ScreensContainer);
-			_scroll_rect.horizontalNormalizedPosition = (float)_currentScreen / (_screens - 1);
+			_scroll_rect.horizontalNormalizedPosition = (float)_currentScreen / Mathf.Max(_screens - 1, 1);
 		}
 
 		/// <summary>
@@ -328,10 +328,12 @@ namespace UnityEngine.UI.Extensions
 				}
 				i++;
 			}
+			// The page count and the page positions are read again for the pages left.
+			Awake();
 			if(_currentScreen > (_screens - 1)){
 				_currentScreen = _screens - 1;
 			}
-			_scroll_rect.horizontalNormalizedPosition = (float)_currentScreen / (_screens - 1);
+			_scroll_rect.horizontalNormalizedPosition = (float)_currentScreen / Mathf.Max(_screens - 1, 1);
 		}
 
 		public void ScrollLeftToUnlocked()
