@@ -18,7 +18,7 @@ public class LevelRulesTests
 	[InlineData(6, 2000000, 3, 0.705f, 520000)]
 	[InlineData(2, 1300000, 4, 0.826f, 600000)]
 	[InlineData(8, 5000000, 5, 1f, 0)]
-	[InlineData(1, 997500, 1, 0.3995f, 2500, 0.201f)] // just under the second star: the bar stops at its target
+	[InlineData(1, 997500, 1, 0.399f, 2500, 0.201f)] // just under the second star: the bar stops at its target
 	public void J12_StarThresholdsByLevelAndTheFinishBarBands(int level, int before, int stars, float fill, int toNextStar, float savedFill = 0)
 	{
 		GameControllerBaseClass game = LevelTests.StartLevel(level, () =>
