@@ -171,7 +171,7 @@ public class GeneralSettings : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		if(nativeAdPlacementID=="11111111111_1111111111111")
+		if(nativeAdPlacementID=="YOUR_FACEBOOK_NATIVE_AD_PLACEMENT_ID")
 		{
 			Debug.LogError("Nezaboravi da setujes id za Facebook Native AD",this.gameObject);
 		}

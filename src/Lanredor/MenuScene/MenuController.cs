@@ -1035,7 +1035,7 @@ public class MenuController : MonoBehaviour
             if (secondsToWait <= 0) break;
         }
         
-		if (pingDone || AssetsController.Instance.GetComponent<AssetsController>().CheckIfCrosspromoCashed() == false)
+		if (pingDone)
         {
 			while (AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone() == false)
             {
