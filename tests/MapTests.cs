@@ -195,6 +195,10 @@ public class MapTests
 		Assert.Equal(13, snap.CurrentPage);
 		snap.NextScreen();
 		Assert.Equal(13, snap.CurrentPage);
+		// Added back, the page can be reached again.
+		snap.AddChild(removed);
+		snap.NextScreen();
+		Assert.Equal(14, snap.CurrentPage);
 	}
 
 	[Fact]

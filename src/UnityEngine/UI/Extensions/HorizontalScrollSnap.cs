@@ -298,11 +298,12 @@ namespace UnityEngine.UI.Extensions
 		/// Add a new child to this scroll snap
 		/// </summary>
 		public void AddChild(GameObject GO){
-			// The content is reset to the start before reparenting, then restored from
-			// _currentScreen and the page count read in Awake.
+			// The content is reset to the start before reparenting, then the page count and the
+			// page positions are read again and the view restored from _currentScreen.
 			_scroll_rect.horizontalNormalizedPosition = 0;
 			
 			GO.transform.SetParent(ScreensContainer);
+			Awake();
 			_scroll_rect.horizontalNormalizedPosition = (float)_currentScreen / Mathf.Max(_screens - 1, 1);
 		}
 
