@@ -17,7 +17,7 @@ public class CharacterMenu : MonoBehaviour
     public TextExtender frameText;
     public ParticleSystem magicParticle;
     public GameObject blackBackground;
-    string loremIspum = string.Empty;
+    string dialogueText = string.Empty;
 
     public Enums.CharacterMenuPhases CharacterMenuPhases {
         get;
@@ -44,17 +44,17 @@ public class CharacterMenu : MonoBehaviour
                 {
                     if (GeneralSettings.starsInWorld[GeneralSettings.currentWorld] == 39)
                     {
-                        loremIspum = LanguageManager.characterMenuShow1_2Singular;
+                        dialogueText = LanguageManager.characterMenuShow1_2Singular;
                     }
                     else
                     {
-                        loremIspum = LanguageManager.characterMenuShow1_2Plural.Replace("2", (40 - GeneralSettings.starsInWorld[GeneralSettings.currentWorld]).ToString());
+                        dialogueText = LanguageManager.characterMenuShow1_2Plural.Replace("2", (40 - GeneralSettings.starsInWorld[GeneralSettings.currentWorld]).ToString());
                     }
                     
                     if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
                     {
-                        loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-                        loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+                        dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+                        dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
                     }
                 }
                 break;
@@ -62,27 +62,27 @@ public class CharacterMenu : MonoBehaviour
                 {
                     if (GeneralSettings.starsInWorld[GeneralSettings.currentWorld] == 39)
                     {
-                        loremIspum = LanguageManager.characterMenuShow1_2Singular;
+                        dialogueText = LanguageManager.characterMenuShow1_2Singular;
                     }
                     else
                     {
-                        loremIspum = LanguageManager.characterMenuShow1_2Plural.Replace("2", (40 - GeneralSettings.starsInWorld[GeneralSettings.currentWorld]).ToString());
+                        dialogueText = LanguageManager.characterMenuShow1_2Plural.Replace("2", (40 - GeneralSettings.starsInWorld[GeneralSettings.currentWorld]).ToString());
                     }
 
                     if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
                     {
-                        loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-                        loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+                        dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+                        dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
                     }
                 }
                 break;
             case Enums.CharacterMenuPhases.SHOW_3:
                 {
-                    loremIspum = LanguageManager.characterMenuShow3.Replace("35", "40");
+                    dialogueText = LanguageManager.characterMenuShow3.Replace("35", "40");
                     if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
                     {
-                        loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-                        loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+                        dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+                        dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
                     }
                 }
                 break;
@@ -90,16 +90,16 @@ public class CharacterMenu : MonoBehaviour
                 {
                     if (AssetsController.Instance.getAssetBundle() != null && !GeneralSettings.crossPromoQuitMenuActive)
                     {
-                        loremIspum = LanguageManager.characterMenuMoreSimilarGames;
+                        dialogueText = LanguageManager.characterMenuMoreSimilarGames;
                     }
                     else
                     {
-                        loremIspum = LanguageManager.quitGame;
+                        dialogueText = LanguageManager.quitGame;
                     }
                     if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
                     {
-                        loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-                        loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+                        dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+                        dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
                     }
                 }
                 break;
@@ -107,25 +107,25 @@ public class CharacterMenu : MonoBehaviour
                 {
                     if (AssetsController.Instance.getAssetBundle() != null)
                     {
-                        loremIspum = LanguageManager.characterMenuEndGame;
+                        dialogueText = LanguageManager.characterMenuEndGame;
                         gameControllerMenu.menus.crosPromo.transform.Find("BackButton").gameObject.SetActive(true);
                     }
                     if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
                     {
-                        loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-                        loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+                        dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+                        dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
                     }
                 }
                 break;
         }
 
-        StartCoroutine(AnimateText(loremIspum, null));
+        StartCoroutine(AnimateText(dialogueText, null));
     }
 
-    IEnumerator AnimateText(string strComplete, Transform fo = null)
+    IEnumerator AnimateText(string strComplete, Transform focusTarget = null)
     {
         skipText.SetActive(true);
-        string str = string.Empty;
+        string shownText = string.Empty;
         float waitTime = 0.02f;
         if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
         {
@@ -136,20 +136,20 @@ public class CharacterMenu : MonoBehaviour
             {
                 for (int j = 1; j <= strCompleteSplite[i].Length; j++)
                 {
-                    frameText.text = str + strCompleteSplite[i].Substring(strCompleteSplite[i].Length - j, j);
+                    frameText.text = shownText + strCompleteSplite[i].Substring(strCompleteSplite[i].Length - j, j);
                     yield return new WaitForSeconds(waitTime);
                 }
-                str = frameText.text;
-                str += Environment.NewLine;
-                frameText.text = str;
+                shownText = frameText.text;
+                shownText += Environment.NewLine;
+                frameText.text = shownText;
             }
         }
         else
         {
             for (int i = 0; i < strComplete.Length; i++)
             {
-                str = str + strComplete[i];
-                frameText.text = str;
+                shownText = shownText + strComplete[i];
+                frameText.text = shownText;
                 yield return new WaitForSeconds(waitTime);
             }
         }
@@ -172,7 +172,7 @@ public class CharacterMenu : MonoBehaviour
         TapToContinueText.SetActive(true);
         nextStepInTutorialButton.interactable = true;
 
-        frameText.text = loremIspum;
+        frameText.text = dialogueText;
 
         if (CharacterMenuPhases == Enums.CharacterMenuPhases.SHOW_4)
         {

@@ -16,7 +16,7 @@ using UnityEngine.UI;
 public class LevelCharacterController : MonoBehaviour {
 	private int level;
 	private int sentanceIndex;
-	private string loremIspum = String.Empty;
+	private string dialogueText = String.Empty;
 	public GameObject skipText;
 	public GameObject TapToContinueText;
 	public TextExtender frameText;
@@ -51,15 +51,15 @@ public class LevelCharacterController : MonoBehaviour {
 			if(LanguageManager.LevelsCharacterSentences.Count >= level+1 && LanguageManager.LevelsCharacterSentences[level].Count > sentanceIndex && GeneralSettings.gameNumberInLevel[GeneralSettings.currentLevel] == 1)
 			{
 				
-				loremIspum = LanguageManager.LevelsCharacterSentences [level] [sentanceIndex];
+				dialogueText = LanguageManager.LevelsCharacterSentences [level] [sentanceIndex];
 				if(LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-					loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+					dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
 					skipText.transform.GetChild(0).GetComponent<TextExtender>().Set(LanguageManager.skipText);
 					TapToContinueText.GetComponent<TextExtender>().Set(LanguageManager.tapToContinueText);
 				}
-				writeText = StartCoroutine (AnimateText (loremIspum));
+				writeText = StartCoroutine (AnimateText (dialogueText));
 				sentanceIndex++;
 			} else {
 				menuManager.EnableObject(holdReady);
@@ -82,18 +82,18 @@ public class LevelCharacterController : MonoBehaviour {
 			writingText = false;
 			skipText.SetActive (false);
 			TapToContinueText.SetActive (true);
-			frameText.text = loremIspum;
+			frameText.text = dialogueText;
 
 			// if there are more text to write
 		} else if(TapToContinueText.activeSelf) {
 			if (LanguageManager.LevelsCharacterSentences [level].Count > sentanceIndex) {
-				loremIspum = LanguageManager.LevelsCharacterSentences [level] [sentanceIndex];
+				dialogueText = LanguageManager.LevelsCharacterSentences [level] [sentanceIndex];
 				if(LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum, frameText.GetComponent<RectTransform>().rect.size, frameText);
-					loremIspum = ArabicSupport.ArabicFixer.Fix(loremIspum);
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText, frameText.GetComponent<RectTransform>().rect.size, frameText);
+					dialogueText = ArabicSupport.ArabicFixer.Fix(dialogueText);
 				}
-				writeText = StartCoroutine (AnimateText (loremIspum));
+				writeText = StartCoroutine (AnimateText (dialogueText));
 				sentanceIndex++;
 
 				// nothing to write close menu
@@ -106,7 +106,7 @@ public class LevelCharacterController : MonoBehaviour {
 	private IEnumerator AnimateText (string strComplete) {
 		writingText = true;
 		skipText.SetActive (true);
-		string str = string.Empty;
+		string shownText = string.Empty;
 		float waitTime = 0.02f;
 		if(LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 		{
@@ -118,12 +118,12 @@ public class LevelCharacterController : MonoBehaviour {
 			{
 				for(int j = 1; j<=strCompleteSplite[i].Length; j++)
 				{
-					frameText.text = str + strCompleteSplite[i].Substring(strCompleteSplite[i].Length-j, j);
+					frameText.text = shownText + strCompleteSplite[i].Substring(strCompleteSplite[i].Length-j, j);
 					yield return new WaitForSeconds(waitTime);
 				}
-				str = frameText.text;
-				str += Environment.NewLine;
-				frameText.text = str;
+				shownText = frameText.text;
+				shownText += Environment.NewLine;
+				frameText.text = shownText;
 			}
 		}
 		else
@@ -131,8 +131,8 @@ public class LevelCharacterController : MonoBehaviour {
 			// Other languages add one character every 0.02 seconds.
 			for(int i = 0; i < strComplete.Length; i++)
 			{
-				str += strComplete[i];
-				frameText.text = str;
+				shownText += strComplete[i];
+				frameText.text = shownText;
 				yield return new WaitForSeconds(waitTime);
 			}
 		}

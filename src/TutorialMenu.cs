@@ -24,7 +24,7 @@ public class TutorialMenu : MonoBehaviour
 	public GameObject skipText;
 	public GameObject TapToContinueText;
 	
-	private string str;
+	private string shownText;
 
 	private Enums.TutorialPhases tutorialPhases;
 	
@@ -39,7 +39,7 @@ public class TutorialMenu : MonoBehaviour
 	private int cutoutCircleZoomInStateHash;
 	private int cutoutCircleinvisibleStateHash;
 	
-	private string loremIspum = string.Empty;
+	private string dialogueText = string.Empty;
 	private readonly float waitTime = 0.02f;
 	
 	public Enums.TutorialPhases TutorialPhases
@@ -85,27 +85,27 @@ public class TutorialMenu : MonoBehaviour
 		switch (TutorialPhases)
 		{
 			case Enums.TutorialPhases.HIDDEN_OBJECTS:
-				loremIspum = LanguageManager.TutorialSentance;
+				dialogueText = LanguageManager.TutorialSentance;
 				if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum,
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText,
 						                          frameText.GetComponent<RectTransform>().rect.size,
 						                          frameText);
-					loremIspum = ArabicFixer.Fix(loremIspum);
+					dialogueText = ArabicFixer.Fix(dialogueText);
 				}
 				
 				tapHandAnimator.gameObject.SetActive(false);
 				focusedObject = gameController.hiddenObjectsInThisGame[0].transform;
-				StartCoroutine(AnimateText(loremIspum, focusedObject));
+				StartCoroutine(AnimateText(dialogueText, focusedObject));
 				break;
 			case Enums.TutorialPhases.HINT:
-				loremIspum = LanguageManager.tutorialSentenceHint;
+				dialogueText = LanguageManager.tutorialSentenceHint;
 				if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum,
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText,
 						frameText.GetComponent<RectTransform>().rect.size,
 						frameText);
-					loremIspum = ArabicFixer.Fix(loremIspum);
+					dialogueText = ArabicFixer.Fix(dialogueText);
 				}
 				
 				tapHandAnimator.gameObject.SetActive(false);
@@ -114,62 +114,62 @@ public class TutorialMenu : MonoBehaviour
 				
 				HelperClass.DisableCollidersOnScene(gameController.hiddenObjectsInThisGame);
 				
-				StartCoroutine(AnimateText(loremIspum,focusedObject));
+				StartCoroutine(AnimateText(dialogueText,focusedObject));
 				break;
 			case Enums.TutorialPhases.ZOOM_IN:
-				loremIspum = LanguageManager.tutorialSentenceZoomIn;
+				dialogueText = LanguageManager.tutorialSentenceZoomIn;
 				if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum,
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText,
 						frameText.GetComponent<RectTransform>().rect.size,
 						frameText);
-					loremIspum = ArabicFixer.Fix(loremIspum);
+					dialogueText = ArabicFixer.Fix(dialogueText);
 				}
 				
 				cameraZoomTutorialScript.enabled = true;
 				focusedObject = centerTransform;
 				HelperClass.DisableCollidersOnScene(gameController.hiddenObjectsInThisGame);
 				
-				StartCoroutine(AnimateText(loremIspum,null));
+				StartCoroutine(AnimateText(dialogueText,null));
 				cutoutCircleAnimator.SetTrigger(cutoutCircleinvisibleStateHash);
 				break;
 			case Enums.TutorialPhases.PAN:
-				loremIspum = LanguageManager.tutorialSentencePan;
+				dialogueText = LanguageManager.tutorialSentencePan;
 				if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum,
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText,
 						frameText.GetComponent<RectTransform>().rect.size,
 						frameText);
-					loremIspum = ArabicFixer.Fix(loremIspum);
+					dialogueText = ArabicFixer.Fix(dialogueText);
 				}
 				
 				tapHandAnimator.gameObject.SetActive(false);
 				zoomHandAnimator.gameObject.SetActive(false);
 				cameraZoomTutorialScript.enabled = true;
 				focusedObject = centerTransform;
-				StartCoroutine(AnimateText(loremIspum,null));
+				StartCoroutine(AnimateText(dialogueText,null));
 				cutoutCircleAnimator.SetTrigger(cutoutCircleinvisibleStateHash);
 				break;
 			case Enums.TutorialPhases.ZOOM_OUT:
-				loremIspum = LanguageManager.tutorialSentenceZoomOut;
+				dialogueText = LanguageManager.tutorialSentenceZoomOut;
 				if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum,
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText,
 						frameText.GetComponent<RectTransform>().rect.size,
 						frameText);
-					loremIspum = ArabicFixer.Fix(loremIspum);
+					dialogueText = ArabicFixer.Fix(dialogueText);
 				}
 				
 				tapHandAnimator.gameObject.SetActive(false);
 				zoomHandAnimator.gameObject.SetActive(false);
 				cameraZoomTutorialScript.enabled = true;
 				focusedObject = Camera.main.transform;
-				StartCoroutine(AnimateText(loremIspum,null));
+				StartCoroutine(AnimateText(dialogueText,null));
 				Counter++;
 				cutoutCircleAnimator.SetTrigger(cutoutCircleinvisibleStateHash);
 				break;
 			case Enums.TutorialPhases.DEFAULT:
-				loremIspum = LanguageManager.tutorialSentenceDefault;
+				dialogueText = LanguageManager.tutorialSentenceDefault;
 				
 				tapHandAnimator.gameObject.SetActive(false);
 				zoomHandAnimator.gameObject.SetActive(false);
@@ -180,12 +180,12 @@ public class TutorialMenu : MonoBehaviour
 
 				if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 				{
-					loremIspum = LanguageManager.SplitRowsManuely(loremIspum,
+					dialogueText = LanguageManager.SplitRowsManuely(dialogueText,
 						frameText.GetComponent<RectTransform>().rect.size,
 						frameText);
-					loremIspum = ArabicFixer.Fix(loremIspum);
+					dialogueText = ArabicFixer.Fix(dialogueText);
 				}
-				StartCoroutine(AnimateText(loremIspum, null));
+				StartCoroutine(AnimateText(dialogueText, null));
 
 				Counter++;
 				cutoutCircleAnimator.gameObject.SetActive(false);
@@ -194,10 +194,10 @@ public class TutorialMenu : MonoBehaviour
 	}
 
 	
-	private IEnumerator AnimateText(string strComplete, Transform fo = null)
+	private IEnumerator AnimateText(string strComplete, Transform focusTarget = null)
 	{
 		skipText.SetActive(true);
-		str = string.Empty;
+		shownText = string.Empty;
 		if (LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 		{
 			frameText.alignment = TextAnchor.UpperRight;
@@ -208,20 +208,20 @@ public class TutorialMenu : MonoBehaviour
 			{
 				for (int i = 1; i <= strCompleteSplite[j].Length; i++)
 				{
-					frameText.text = str + strCompleteSplite[j].Substring(strCompleteSplite[j].Length - i, i);
+					frameText.text = shownText + strCompleteSplite[j].Substring(strCompleteSplite[j].Length - i, i);
 					yield return new WaitForSeconds(waitTime);
 				}
-				str = frameText.text;
-				str += System.Environment.NewLine;
-				frameText.text = str;
+				shownText = frameText.text;
+				shownText += System.Environment.NewLine;
+				frameText.text = shownText;
 			}
 		}
 		else
 		{
 			for(int i=0; i<strComplete.Length; i++)
 			{
-				str += strComplete[i];
-				frameText.text = str;
+				shownText += strComplete[i];
+				frameText.text = shownText;
 				yield return new WaitForSeconds(waitTime);
 			}	
 		}
@@ -239,7 +239,7 @@ public class TutorialMenu : MonoBehaviour
 		skipText.SetActive(false);
 		TapToContinueText.SetActive(true);
 		nextStepInTutorialButton.interactable = true;
-		frameText.text = loremIspum;
+		frameText.text = dialogueText;
 	}
 	
 
@@ -290,7 +290,7 @@ public class TutorialMenu : MonoBehaviour
 	}
 
 
-	public void PlayFocusAnimation(Transform fo = null)
+	public void PlayFocusAnimation(Transform focusTarget = null)
 	{
 
 		if (TutorialPhases == Enums.TutorialPhases.HIDDEN_OBJECTS)
@@ -300,7 +300,7 @@ public class TutorialMenu : MonoBehaviour
 		}
 		else
 		{
-			SetFocusPosition(fo);
+			SetFocusPosition(focusTarget);
 			cutoutCircleAnimator.SetTrigger(cutoutCircleZoomInStateHash);
 		}
 
@@ -313,16 +313,16 @@ public class TutorialMenu : MonoBehaviour
 	}
 	
 
-	private void SetFocusPosition(Transform fo = null)
+	private void SetFocusPosition(Transform focusTarget = null)
 	{
 
-		if (fo == null)
+		if (focusTarget == null)
 		{
-			fo = centerTransform;
+			focusTarget = centerTransform;
 		}
 
-		Transform pivotTransform = fo.transform.Find("AnimationHolder/Pivot");
-		Vector3 focusPos = pivotTransform != null ? pivotTransform.position : fo.transform.position;
+		Transform pivotTransform = focusTarget.transform.Find("AnimationHolder/Pivot");
+		Vector3 focusPos = pivotTransform != null ? pivotTransform.position : focusTarget.transform.position;
 
 		Vector2 objAnchor = Camera.main.WorldToViewportPoint(focusPos);
 
