@@ -676,9 +676,9 @@ public class GameControllerBaseClass : MonoBehaviour
                 if (hiddenObjectsInThisGame[i].GetComponent<Collider2D>().enabled)
                 {
                     hints.hintOn = true;
-                    Transform istransform = hiddenObjectsInThisGame[i].transform.Find("AnimationHolder/Pivot");
+                    Transform pivot = hiddenObjectsInThisGame[i].transform.Find("AnimationHolder/Pivot");
 
-                    hints.hint.transform.position = istransform != null ? istransform.position : hiddenObjectsInThisGame[i].transform.position;
+                    hints.hint.transform.position = pivot != null ? pivot.position : hiddenObjectsInThisGame[i].transform.position;
                     hints.hint.transform.rotation = hiddenObjectsInThisGame[i].transform.rotation;
 
                     hints.hint.SetActive(true);
@@ -745,10 +745,10 @@ public class GameControllerBaseClass : MonoBehaviour
         game.SetActive(false);
     }
 
-    public Transform RaycastFunct2D(Vector3 v)
+    public Transform RaycastFunct2D(Vector3 screenPosition)
     {
-        Vector2 tmpVec = (Vector2)Camera.main.ScreenToWorldPoint(v);
-        RaycastHit2D hit = Physics2D.Raycast(tmpVec, Vector2.zero);
+        Vector2 worldPoint = Camera.main.ScreenToWorldPoint(screenPosition);
+        RaycastHit2D hit = Physics2D.Raycast(worldPoint, Vector2.zero);
         if (hit.collider != null)
         {
             return hit.transform;

@@ -421,9 +421,9 @@ public class GameControllerTutorial : MonoBehaviour
         this.pauseButton.interactable = false;
     }
 
-    public Transform RaycastFunct2D(Vector3 v)
+    public Transform RaycastFunct2D(Vector3 screenPosition)
     {
-        Vector2 worldPoint = Camera.main.ScreenToWorldPoint(v);
+        Vector2 worldPoint = Camera.main.ScreenToWorldPoint(screenPosition);
         RaycastHit2D hit = Physics2D.Raycast(worldPoint, Vector2.zero);
         if (hit.collider != null)
         {

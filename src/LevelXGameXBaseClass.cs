@@ -223,11 +223,11 @@ public class LevelXGameXBaseClass : MonoBehaviour {
 
         if (GeneralSettings.currentLevel % 2 == 0)
         {
-            List<string> kes = new List<string>();
-            kes.Add(keys[0]);
-            kes.Add(keys[1]);
+            List<string> keysToRepeat = new List<string>();
+            keysToRepeat.Add(keys[0]);
+            keysToRepeat.Add(keys[1]);
 
-            GeneralSettings.keysToRepeat = kes;
+            GeneralSettings.keysToRepeat = keysToRepeat;
 
             List<string> joinKeys = keys;
 

@@ -31,7 +31,7 @@ public class PenaltyPauseMenu : MonoBehaviour
         if (penaltyContinueButton.activeSelf)penaltyContinueButton.SetActive(false);
         if (!numbers.activeSelf) numbers.SetActive(true);
         timeForPenaltyFloat = 5.0f;
-        timeForPenaltyInt = (int)5.0;
+        timeForPenaltyInt = 5;
     }
     void Update()
     {
