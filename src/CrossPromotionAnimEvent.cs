@@ -16,7 +16,7 @@ public class CrossPromotionAnimEvent : MonoBehaviour
 	int idleEyeLogoAnimStateHash;
 	int closeStateHash;
 	int showStartBtnStateHash;
-	int hideLoadingStateHash;
+	int hideLoadingTriggerHash;
 
 
 	void Start()
@@ -26,13 +26,13 @@ public class CrossPromotionAnimEvent : MonoBehaviour
 		closeStateHash = Animator.StringToHash("Base Layer.MainMenuClosed");
 		// HideLoading has no layer path because it is used as a trigger parameter, not a state
 		// name.
-		hideLoadingStateHash = Animator.StringToHash("HideLoading"); 
+		hideLoadingTriggerHash = Animator.StringToHash("HideLoading"); 
 	}
 
 
 	public void DisableLoading()
 	{
-		loadingAnimator.SetTrigger(hideLoadingStateHash);
+		loadingAnimator.SetTrigger(hideLoadingTriggerHash);
 	}
 
 	public void PlayEyeGoRightAnim()

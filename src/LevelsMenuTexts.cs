@@ -28,10 +28,10 @@ public class LevelsMenuTexts : MonoBehaviour
 	
 	void Start () 
 	{
-		SetLanguageInLelves();	
+		SetLanguageInLevels();	
 	}
 
-	void SetLanguageInLelves()
+	void SetLanguageInLevels()
 	{		
 		// The reload comes first so that every string read below is current.
 		LanguageManager.RefreshJSON();

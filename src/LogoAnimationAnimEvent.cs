@@ -10,11 +10,11 @@ public class LogoAnimationAnimEvent : MonoBehaviour
 	public Animator animator;
 	int closeStateHash;
 	int randomRange;
-	int randomRangeInt;
+	int randomRangeHash;
 
 	void Awake()
 	{
-		randomRangeInt = Animator.StringToHash ("randomRange");
+		randomRangeHash = Animator.StringToHash ("randomRange");
 		closeStateHash = Animator.StringToHash("Base Layer.MainMenuClosed");
 	}
 
@@ -35,15 +35,15 @@ public class LogoAnimationAnimEvent : MonoBehaviour
 
 			if(randomRange == 1)
 			{
-				animator.SetInteger(randomRangeInt, randomRange);
+				animator.SetInteger(randomRangeHash, randomRange);
 			}else if(randomRange == 2)
 			{
-				animator.SetInteger(randomRangeInt, randomRange);
+				animator.SetInteger(randomRangeHash, randomRange);
 			}
 		}
 		else 
 		{
-			animator.SetInteger(randomRangeInt, 2);
+			animator.SetInteger(randomRangeHash, 2);
 		}	
 	}
 

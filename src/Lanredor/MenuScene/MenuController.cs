@@ -245,16 +245,16 @@ public class MenuController : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    private IEnumerator UnlockAnimWorld(int i, float delay)
+    private IEnumerator UnlockAnimWorld(int world, float delay)
     {
         yield return new WaitForSeconds(delay);
         SoundManager.Instance.SoundLevelUnlock();
-        worlds[i].lockAnimation.Play();
-        worlds[i].imageAnimator.Play(unlockLevelsStateHash, -1, 0);
+        worlds[world].lockAnimation.Play();
+        worlds[world].imageAnimator.Play(unlockLevelsStateHash, -1, 0);
         yield return new WaitForSeconds(1.3f);
-        worlds[i].lockInfo.SetActive(false);
-        worlds[i].starsCard.SetActive(true);
-        worlds[i].playButtonsWorld.SetActive(true);
+        worlds[world].lockInfo.SetActive(false);
+        worlds[world].starsCard.SetActive(true);
+        worlds[world].playButtonsWorld.SetActive(true);
     }
 
     private IEnumerator CoroutineStart(GameObject levelMenu)
@@ -270,9 +270,7 @@ public class MenuController : MonoBehaviour
         UnlockNextLevel();
         FillStarsInMainMenu();
 
-        int i = 0;
-        int j = worlds[GeneralSettings.currentWorld].levels.Count;
-        for (; i < j; i++)
+        for (int i = 0; i < worlds[GeneralSettings.currentWorld].levels.Count; i++)
         {
             worlds[GeneralSettings.currentWorld].numberOfStars[i].text = GeneralSettings.starsWonInLevel[GeneralSettings.currentWorld * 10 + i] + "/5";
         }
@@ -343,7 +341,7 @@ public class MenuController : MonoBehaviour
                     }
                     else
                     {
-                        currentUnlockedLevel = (GeneralSettings.currentWorld * 10 + i) - (GeneralSettings.currentWorld * 10);
+                        currentUnlockedLevel = i;
                     }
                 }
                 Variables.isLevelImageLoaded = true;
@@ -372,17 +370,17 @@ public class MenuController : MonoBehaviour
         PlayerPrefs.SetInt(GeneralSettings.numberOfUnlockedLevelInWorldString + (GeneralSettings.currentWorld + 1), GeneralSettings.numberOfUnlockedLevelsInWorld[GeneralSettings.currentWorld]);
     }
 
-    private IEnumerator UnlockAnim(int i, float delay)
+    private IEnumerator UnlockAnim(int level, float delay)
     {
         yield return new WaitForSeconds(delay);
         SoundManager.Instance.SoundLevelUnlock();
-        worlds[GeneralSettings.currentWorld].locks[i - 1].GetComponentInChildren<Animation>().Play();
-        worlds[GeneralSettings.currentWorld].levels[i].transform.GetChild(0).GetComponentInChildren<Animator>().Play(unlockLevelsStateHash, -1, 0);
+        worlds[GeneralSettings.currentWorld].locks[level - 1].GetComponentInChildren<Animation>().Play();
+        worlds[GeneralSettings.currentWorld].levels[level].transform.GetChild(0).GetComponentInChildren<Animator>().Play(unlockLevelsStateHash, -1, 0);
         yield return new WaitForSeconds(1.3f);
-        worlds[GeneralSettings.currentWorld].starsInfoCards[i].SetActive(true);
-        worlds[GeneralSettings.currentWorld].nextStarInfoCards[i].SetActive(true);
-        worlds[GeneralSettings.currentWorld].playButtonsLevel[i].SetActive(true);
-        worlds[GeneralSettings.currentWorld].locks[i - 1].SetActive(false);
+        worlds[GeneralSettings.currentWorld].starsInfoCards[level].SetActive(true);
+        worlds[GeneralSettings.currentWorld].nextStarInfoCards[level].SetActive(true);
+        worlds[GeneralSettings.currentWorld].playButtonsLevel[level].SetActive(true);
+        worlds[GeneralSettings.currentWorld].locks[level - 1].SetActive(false);
         yield return new WaitForSeconds(0.2f);
         if (GeneralSettings.currentWorld < GeneralSettings.numberOfWorlds - 1 && Variables.isLevelUnlocked[(GeneralSettings.currentWorld + 1) * 10 - 2] == 1 && Variables.isCharacterMenuShown1x[GeneralSettings.currentWorld] == 0)
         {
@@ -426,7 +424,7 @@ public class MenuController : MonoBehaviour
     {
         for (int i = 0; i < GeneralSettings.numberOfUnlockedLevelsInWorld[GeneralSettings.currentWorld]; i++)
         {
-            worlds[GeneralSettings.currentWorld].mainMenuStarsInLevel[i].fillAmount = (float)GeneralSettings.fillAmountForStarsByLevel[GeneralSettings.currentWorld * 10 + i];
+            worlds[GeneralSettings.currentWorld].mainMenuStarsInLevel[i].fillAmount = GeneralSettings.fillAmountForStarsByLevel[GeneralSettings.currentWorld * 10 + i];
 
             switch (GeneralSettings.starsWonInLevel[GeneralSettings.currentWorld * 10 + i])
             {
