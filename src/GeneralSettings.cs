@@ -287,9 +287,9 @@ public class GeneralSettings : MonoBehaviour
 		}
 	}
 
-	IEnumerator WaitForSplash(float s)
+	IEnumerator WaitForSplash(float seconds)
 	{
-		yield return new WaitForSeconds(s);
+		yield return new WaitForSeconds(seconds);
 		SceneManager.LoadScene(0);
 	}
 

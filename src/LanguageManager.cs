@@ -645,9 +645,8 @@ public class LanguageManager : MonoBehaviour
     public static string SplitRowsManuely(string textToFix, Vector2 rectSize, TextExtender textComp)
     {
         TextGenerator textGenerator = new TextGenerator(textToFix.Length);
-        Vector2 extents = rectSize;
 
-        textGenerator.Populate(textToFix, textComp.GetGenerationSettings(extents));
+        textGenerator.Populate(textToFix, textComp.GetGenerationSettings(rectSize));
 
         if (textGenerator.lineCount > 1)
         {

@@ -39,8 +39,7 @@ public class TutorialFocusScript : MonoBehaviour
         do
         {
             yield return null;
-            Animator animator = base.GetComponent<Animator>();
-            stateInfo = animator.GetCurrentAnimatorStateInfo(0);
+            stateInfo = base.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
         }
         while (stateInfo.normalizedTime < 1f);
         yield return new WaitForSeconds(1f);
@@ -52,10 +51,10 @@ public class TutorialFocusScript : MonoBehaviour
         base.GetComponent<Animator>().SetTrigger(this.cutoutCircleAnimateIn2StateHash);
         yield return new WaitForSeconds(0.5f);
         HelperClass.EnableCollidersOnScene(this.gameController.hiddenObjectsInThisGame);
-        Vector2 tapHandPosition = Camera.main.WorldToViewportPoint(this.gameController.hiddenObjectsInThisGame[0].transform.position);
-        Vector2 threshold = new Vector2(tapHandPosition.x, tapHandPosition.y - 0.1f);
-        this.tapHandAnimator.gameObject.GetComponent<RectTransform>().anchorMin = threshold;
-        this.tapHandAnimator.gameObject.GetComponent<RectTransform>().anchorMax = threshold;
+        Vector2 objectViewportPoint = Camera.main.WorldToViewportPoint(this.gameController.hiddenObjectsInThisGame[0].transform.position);
+        Vector2 tapHandAnchor = new Vector2(objectViewportPoint.x, objectViewportPoint.y - 0.1f);
+        this.tapHandAnimator.gameObject.GetComponent<RectTransform>().anchorMin = tapHandAnchor;
+        this.tapHandAnimator.gameObject.GetComponent<RectTransform>().anchorMax = tapHandAnchor;
         this.tapHandAnimator.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
         base.GetComponent<CircleCollider2D>().enabled = false;
         this.tapHandAnimator.gameObject.SetActive(true);

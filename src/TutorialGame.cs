@@ -112,8 +112,7 @@ public class TutorialGame : MonoBehaviour
         do
         {
             yield return null;
-            Animator highScoreAnimator = this.gameController.menus.highScoreMenu.GetComponent<Animator>();
-            currentAnimatorStateInfo = highScoreAnimator.GetCurrentAnimatorStateInfo(0);
+            currentAnimatorStateInfo = this.gameController.menus.highScoreMenu.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
         }
         while (currentAnimatorStateInfo.normalizedTime < 1f);
         base.gameObject.SetActive(false);
