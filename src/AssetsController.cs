@@ -482,13 +482,11 @@ public class AssetsController : MonoBehaviour
         {
             if (AndroidNativeFunctions.GetDeviceInfo().SDK < 18)
             {
-                long lav = (long)javaObject.Call<int>("getBlockSize") * javaObject.Call<int>("getAvailableBlocks");
-                return Convert.ToInt64(lav);
+                return (long)javaObject.Call<int>("getBlockSize") * javaObject.Call<int>("getAvailableBlocks");
             }
             else
             {
-                long lav = javaObject.Call<long>("getBlockSizeLong") * javaObject.Call<long>("getAvailableBlocksLong");
-                return lav;
+                return javaObject.Call<long>("getBlockSizeLong") * javaObject.Call<long>("getAvailableBlocksLong");
             }
         }
     }

@@ -43,7 +43,7 @@ public class LoadingController : MonoBehaviour {
 
 	private int numberOfSceneToLoad;
 
-	private bool startLevel11to15;
+	private bool startDownloadedLevel;
 
 	private float previousProgress;
 	private float errorTimer = 0f;
@@ -92,11 +92,11 @@ public class LoadingController : MonoBehaviour {
 		if (Variables.isLoadingFromGame == false) {
 			// what scene to set up if we need to show tutorial
 			if (GeneralSettings.isTutorial == 0) {
-				startLevel11to15 = false;
+				startDownloadedLevel = false;
 				asyncOperation = SceneManager.LoadSceneAsync("Tutorial");
 			} else {
 				if (GeneralSettings.currentLevel <= 9 || Variables.testLocalLevelsStatic) {
-					startLevel11to15 = false;
+					startDownloadedLevel = false;
 					// Even levels show the regular panel and odd levels the time-attack panel.
 					if (GeneralSettings.currentLevel % 2 == 0) {
 						regularObjects.SetActive(true);
@@ -108,7 +108,7 @@ public class LoadingController : MonoBehaviour {
 					numberOfSceneToLoad = (GeneralSettings.currentLevel / 2) + 1;
 					asyncOperation = SceneManager.LoadSceneAsync("Level");
 				} else {
-					startLevel11to15 = true;
+					startDownloadedLevel = true;
 					if (GeneralSettings.currentLevel % 2 == 0) {
 						regularObjects.SetActive(true);
 					} else {
@@ -147,7 +147,7 @@ public class LoadingController : MonoBehaviour {
 		if(asyncOperation != null)
 			asyncOperation.allowSceneActivation = false;
 
-		if(startLevel11to15)
+		if(startDownloadedLevel)
 		{
 			// Download progress fills the first half of the bar, so 0.6 shows 30%; the loop
 			// repeats every frame until downloadingProgress equals 1.
@@ -170,7 +170,7 @@ public class LoadingController : MonoBehaviour {
 			}
 		}
 
-		if (startLevel11to15) {
+		if (startDownloadedLevel) {
 			// Only after a download: fills from 50% toward 90% before the scene load begins.
 			for (float i = 0.5f; i <= 0.9f; i += 0.05f) {
 				loadingFill.fillAmount = i;
@@ -192,7 +192,7 @@ public class LoadingController : MonoBehaviour {
 			yield return null;
 		}
 
-		startLevel11to15 = false;
+		startDownloadedLevel = false;
 
 		loadingText.Set(LanguageManager.loading + "... " + "100%");
 

@@ -123,7 +123,7 @@ namespace UnityEngine.UI.Extensions
 				// Compacts the list in place, keeping pages whose index mod 3 is 0 or 1. With 6
 				// pages, indexes 0,1,3,4 are kept, j ends at 4, and RemoveRange drops the two
 				// leftover tail entries.
-				if((i + 3) % 3 == 0 || (i + 3) % 3 == 1)
+				if(i % 3 == 0 || i % 3 == 1)
 				{
 					PositionsLevels[j] = PositionsLevels[i];
 					j++;
@@ -316,11 +316,11 @@ namespace UnityEngine.UI.Extensions
 			_scroll_rect.horizontalNormalizedPosition = 0;
 			// Here we use a Transform because it implements IEnumerable while GameObject doesn't
 			// Doesn't effect performance because transform are componants that are always on a gameobject
-			Transform ktransform = ScreensContainer.transform;
+			Transform containerTransform = ScreensContainer.transform;
 			int i = 0;
 			// Transform enumerates its direct children in sibling order, so i counts siblings
 			// until it reaches index.
-			foreach (Transform child in ktransform) {
+			foreach (Transform child in containerTransform) {
 				if (i == index) {
 					// GameObjects which were anchored in the UI need to set their parent to null to persist outside the controller
 					child.SetParent(null);
