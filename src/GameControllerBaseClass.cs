@@ -334,7 +334,7 @@ public class GameControllerBaseClass : MonoBehaviour
 
     public void PauseGame()
     {
-        if (CheckForACtiveHO()) //ako nema vise aktivnih objekata ne dozvoli pauzu
+        if (CheckForActiveHO()) //ako nema vise aktivnih objekata ne dozvoli pauzu
         {
             SoundManager.Instance.BackgroundMusicStop();
             SoundManager.Instance.BackgroundMenuMusicPlay();
@@ -349,7 +349,7 @@ public class GameControllerBaseClass : MonoBehaviour
         }
     }
 
-    private bool CheckForACtiveHO()
+    private bool CheckForActiveHO()
     {
         bool matched = false;
         for (int i = 0; i < hiddenObjectsInThisGame.Length; i++)

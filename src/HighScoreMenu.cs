@@ -97,12 +97,12 @@ public class HighScoreMenu : MonoBehaviour
 	{
 		// Setup runs in a coroutine so it can wait for the menu object to be switched on before it
 		// touches the music and the star bar.
-		StartCoroutine(HisghScoreMenuStart(this.gameObject));
+		StartCoroutine(HighScoreMenuStart(this.gameObject));
 	}
 
-	// HisghScoreMenuStart (GameObject)
+	// HighScoreMenuStart (GameObject)
 	// Make settings for High Score Menu
-	private IEnumerator HisghScoreMenuStart(GameObject highScoreMenu)
+	private IEnumerator HighScoreMenuStart(GameObject highScoreMenu)
 	{
 		// Only this object's own active flag is checked; the loop yields once per frame and ends
 		// on the first frame the flag is set.

@@ -59,7 +59,7 @@ public class TextExtender : Text
 		// they are.
 		if(outline != null && shadow != null)
 		{
-			AdjustOultineAndShadow();
+			AdjustOutlineAndShadow();
 		}
 
 		ChangeFont();
@@ -81,7 +81,7 @@ public class TextExtender : Text
 		return null;
 	}
 
-	private void AdjustOultineAndShadow()
+	private void AdjustOutlineAndShadow()
 	{
 		if(LanguageManager.choosenLanguage == LanguageManager.ArabicString)
 		{
